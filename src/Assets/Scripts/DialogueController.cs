@@ -1,0 +1,4 @@
+ using UnityEngine;
+using DialogueManager;
+
+public class DialogueController : MonoBehaviour { }

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum PickupType
+{
+	Weapon,
+	Powerup,
+	Pinecone,
+	Health,
+	Life
+}

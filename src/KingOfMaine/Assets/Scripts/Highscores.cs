@@ -1,0 +1,101 @@
+using UnityEngine;
+using System.Collections;
+
+public class Highscore : MonoBehaviour {
+
+    private static Highscore that;
+
+	// Use this for initialization
+	void Start () {
+        that = this;
+        submitScore(Random.Range(0, 10000));
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+    public static void submitScore(int score)
+    {
+        if (!GameManager.authenticated)
+            return;
+
+        string url = "http://server.example/addHighscore.php";
+        WWWForm form = new WWWForm();
+        form.AddField("score", score);
+        form.AddField("email", GameManager.username);
+        form.AddField("level", Random.Range(0,3));
+        form.AddField("name", SystemInfo.deviceName);
+        WWW www = new WWW(url,form);
+        that.StartCoroutine(sendRequest(www));
+    }
+
+    private static IEnumerator sendRequest (WWW www) {
+        yield return www;
+
+        if (www.error != null)
+        {
+            Debug.LogError("Error Posting score: " + www.error);
+        }
+    }
+
+    public static IEnumerator getAllTime () {
+        WWW www = new WWW("http://server.example/Highscores/AllTime.php");
+        yield return www;
+        HighscoreResponse poop = JsonUtility.FromJson<HighscoreResponse>(www.text);
+        yield return poop;
+    }
+
+    public static IEnumerator getMonth () {
+        WWW www = new WWW("http://server.example/Highscores/Month.php");
+        yield return www;
+        HighscoreResponse poop = JsonUtility.FromJson<HighscoreResponse>(www.text);
+        yield return poop;
+    }
+
+    public static IEnumerator getDay () {
+        WWW www = new WWW("http://server.example/Highscores/Day.php");
+        yield return www;
+        HighscoreResponse poop = JsonUtility.FromJson<HighscoreResponse>(www.text);
+        yield return poop;
+    }
+
+    public static IEnumerator getWeek () {
+        WWW www = new WWW("http://server.example/Highscores/Week.php");
+        yield return www;
+        HighscoreResponse poop = JsonUtility.FromJson<HighscoreResponse>(www.text);
+        yield return poop;
+    }
+
+}
+
+
+[System.Serializable]
+public class HighscoreEntry {
+    public int score;
+    public string name;
+    public string email;
+    public string ipaddress;
+
+    public HighscoreEntry () { }
+
+    public override string ToString () {
+        return "{score:"+score+",name:"+name+",email:"+email+",ipaddress:"+ipaddress+"}";
+    }
+}
+
+[System.Serializable]
+public class HighscoreResponse {
+    public HighscoreEntry[] scores;
+
+    public HighscoreResponse () { }
+    public override string ToString () {
+        string entries = string.Empty;
+        foreach (HighscoreEntry entr in scores) {
+            entries += entr;
+        }
+        return "["+entries+"]";
+    }
+}

@@ -1,0 +1,89 @@
+using UnityEngine;
+using System.Collections;
+using System.Net.Sockets;
+using System.Security.Cryptography;
+using System;
+using System.Collections.Generic;
+
+namespace com.minenix.kingofmaine.twitter
+{
+    [System.Serializable]
+    public class TwitterFeed
+    {
+        public Tweet[] statuses;
+
+
+        public TwitterFeed()
+        {
+        }
+
+        public override string ToString()
+        {
+            string byah = string.Empty;
+            foreach (Tweet tweet in statuses)
+            {
+                byah += tweet.user.name + " said: " + tweet.text + "              ";
+            }
+            return byah;
+        }
+
+        public void randomize()
+        {
+            Tweet currentTweet;
+            for(int a=0;a<20;a++)
+            {
+                int r1 = (int) (UnityEngine.Random.Range(0f,1f)*statuses.Length);
+                int r2 = (int) (UnityEngine.Random.Range(0f,1f)*statuses.Length);
+                currentTweet = statuses[r1];
+                statuses[r1] = statuses[r2];
+                statuses[r2] = currentTweet;
+            }
+        }
+    }
+
+    [System.Serializable]
+    public class Tweet
+    {
+        public string text;
+        public string created_at;
+        public TwitterUser user;
+
+        public Tweet()
+        {
+
+        }
+    }
+
+    [System.Serializable]
+    public class TwitterUser
+    {
+        public string name;
+
+        public TwitterUser()
+        {
+
+        }
+    } 
+
+    public class Twitter : MonoBehaviour {
+
+        public Twitter()
+        {
+
+        }
+
+        public void Start()
+        {
+            StartCoroutine(getTweets());
+        }
+
+        public static IEnumerator getTweets()
+        {
+            WWW www = new WWW("http://server.example/twitter.php");
+            yield return www;
+            TwitterFeed poop = JsonUtility.FromJson<TwitterFeed>(www.text);
+            poop.randomize();
+            yield return poop;
+        }
+    }
+}

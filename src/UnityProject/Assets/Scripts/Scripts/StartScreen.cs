@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class StartScreen : MonoBehaviour
+{
+
+
+	void Start ()
+	{
+	
+	}
+	
+
+	void Update ()
+	{
+		
+	}
+		
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Strings : MonoBehaviour {
+	#region WelcomeMenu
+	
+	#endregion
+	#region MainMenu
+	
+	#endregion
+}

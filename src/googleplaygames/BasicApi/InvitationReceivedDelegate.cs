@@ -1,0 +1,8 @@
+using GooglePlayGames.BasicApi.Multiplayer;
+namespace GooglePlayGames.BasicApi
+{
+	/// <summary>
+	/// A delegate called when an invitation is received.
+	/// </summary>
+	public delegate void InvitationReceivedDelegate(Invitation invitation, bool shouldAutoAccept);
+}
