@@ -1,0 +1,8 @@
+namespace com.minenix.kingofmaine
+{
+    public enum PineconeState
+    {
+        PROP,
+        FLYING
+    }
+}
