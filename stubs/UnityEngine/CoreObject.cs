@@ -125,6 +125,7 @@ namespace UnityEngine
                 map[c] = cc;
                 pairs.Add(new KeyValuePair<Component, Component>(c, cc));
                 copy.Attach(cc);
+                Runner.Wake(cc);
             }
             foreach (Transform child in source.transform.children.ToArray())
             {

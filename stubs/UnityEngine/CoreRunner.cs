@@ -31,6 +31,7 @@ namespace UnityEngine
             foreach (GameObject go in GameObject.all.ToArray())
             {
                 go.destroyed = true;
+                go.components.ForEach(c => c.destroyed = true);
             }
             GameObject.all.Clear();
             coroutines.Clear();

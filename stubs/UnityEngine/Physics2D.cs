@@ -28,6 +28,8 @@ namespace UnityEngine
         public RigidbodyConstraints2D constraints;
         [NonSerialized] internal Vector2 force;
         [NonSerialized] internal float torque;
+        [NonSerialized] Vector3 lastLocal, lastWorld;
+        [NonSerialized] bool placed;
 
         public bool freezeRotation
         {
@@ -90,7 +92,12 @@ namespace UnityEngine
             {
                 angularVelocity = 0f;
             }
-            transform.position += (Vector3)(velocity * dt);
+            // A body moves in world space: a parent's motion does not drag it, a script's move of it counts.
+            Vector3 pos = placed && transform.localPosition == lastLocal ? lastWorld : transform.position;
+            transform.position = pos + (Vector3)(velocity * dt);
+            lastLocal = transform.localPosition;
+            lastWorld = transform.position;
+            placed = true;
             if (angularVelocity != 0f)
             {
                 transform.rotation = Quaternion.AngleAxis(angularVelocity * dt, Vector3.forward) * transform.rotation;

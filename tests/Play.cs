@@ -1,0 +1,62 @@
+// Shared by the tests: each starts from an empty world with its own prefs file, and loads scenes built in code
+// (Level1 in example/ builds Level 1 and offers Make/Add/Set for the other scenes).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Play
+{
+    static Dictionary<string, Action> builders = new Dictionary<string, Action>();
+
+    // An empty world with a new prefs file; a second call with the same file is a second run of the game.
+    public static string Fresh(string prefsFile = null)
+    {
+        prefsFile = prefsFile ?? Path.Combine(Path.GetTempPath(), "kom-" + Guid.NewGuid().ToString("N") + ".prefs.json");
+        Runner.Reset(prefsFile);
+        builders.Clear();
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            Action build;
+            if (builders.TryGetValue(scene.name, out build))
+            {
+                build();
+            }
+        };
+        return prefsFile;
+    }
+
+    // What a scene holds when it loads, by name.
+    public static void Scene(string name, Action build)
+    {
+        builders[name] = build;
+    }
+
+    // Loads Level 1 as the game holds it and lets its Start run.
+    public static void Level1Run()
+    {
+        Fresh();
+        Scene("Level 1", Level1.Build);
+        Runner.Load("Level 1");
+        Runner.Step();
+    }
+
+    // Field values no accessor shows.
+    public static T Get<T>(object target, string field)
+    {
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static
+                | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+            if (f != null)
+            {
+                return (T)f.GetValue(target);
+            }
+        }
+        throw new ArgumentException(field);
+    }
+}
