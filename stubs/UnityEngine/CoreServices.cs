@@ -111,7 +111,11 @@ namespace UnityEngine
             Console.WriteLine("Error: " + message);
         }
 
-        public static void LogException(Exception exception) { LogError(exception); }
+        public static void LogException(Exception exception)
+        {
+            string trace = exception.StackTrace ?? "";
+            LogError(exception.GetType().Name + ": " + exception.Message + " " + trace.Split('\n')[0].Trim());
+        }
     }
 
     // Kept in a JSON file whose place is a setting: Runner.Reset(file), else the variable UNITY_PLAYERPREFS, else playerprefs.json here.
