@@ -45,6 +45,12 @@ public static class Play
         Runner.Step();
     }
 
+    // No script threw or logged an error.
+    public static void NoErrors()
+    {
+        Assert.True(Runner.Errors.Count == 0, string.Join("\n", Runner.Errors));
+    }
+
     // Field values no accessor shows.
     public static T Get<T>(object target, string field)
     {

@@ -143,7 +143,7 @@ public class iTween : MonoBehaviour
         }
         else if (kind == Kind.Rotate)
         {
-            transform.localRotation = transform.localRotation * Quaternion.Euler(step);
+            transform.Rotate(step);
         }
         else
         {

@@ -25,6 +25,8 @@ namespace UnityEngine.SocialPlatforms
             string user = Environment.GetEnvironmentVariable("UNITY_SOCIAL_USER");
             if (string.IsNullOrEmpty(user))
             {
+                userName = string.Empty;
+                id = string.Empty;
                 callback(false);
                 return;
             }
