@@ -14,6 +14,13 @@ public static class Program
             {
                 Level1.Build();
             }
+            else
+            {
+                // Boss Level 1: the runner arrives with its HUD.
+                Level1.Interface();
+                Level1.Bar("HealthBarBoss", "HealthBarBoss");
+                Level1.Camera(Level1.Runner_(0));
+            }
         };
         Runner.Load("Level 1");
         Runner.Run(0.5f);

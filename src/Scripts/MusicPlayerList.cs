@@ -273,7 +273,10 @@ public class MusicPlayerList : MonoBehaviour
         playing = selected;
         playing.GetComponent<MusicPlayerButton>().playEmblem(true);
         playButton.sprite = pause;
-        mMSC.outTiny();
+        if (mMSC != null)
+        {
+            mMSC.outTiny();
+        }
         setbuttons(true);
         Score.subtractPinecones(100);
     }

@@ -103,7 +103,7 @@ namespace UnityEngine
             Time.Advance(FrameTime);
             foreach (Behaviour b in Behaviours())
             {
-                if (!b.started && b.awoken && b.isActiveAndEnabled)
+                if (!b.started && b.awoken && b.isActiveAndEnabled && !Doomed(b))
                 {
                     b.started = true;
                     Message(b, "Start");
@@ -137,6 +137,12 @@ namespace UnityEngine
             {
                 FinishLoad();
             }
+        }
+
+        // Destroyed in Awake (queued, not yet done): Start is never called, as in Unity.
+        static bool Doomed(Component c)
+        {
+            return destroyQueue.Any(d => d.Value <= Time.time && (ReferenceEquals(d.Key, c) || ReferenceEquals(d.Key, c.gameObject)));
         }
 
         static IEnumerable<Behaviour> Behaviours()

@@ -70,6 +70,8 @@ namespace UnityEngine
 
         internal static void Tap(Vector2 position)
         {
+            // The pointer follows the touch, as Unity simulates the mouse with touches.
+            mousePosition = position;
             touchList.Add(new Touch { fingerId = touchList.Count, position = position, phase = TouchPhase.Began });
         }
     }

@@ -342,13 +342,12 @@ namespace UnityEngine
                     }
                     if (trigger)
                     {
-                        messages.Add(() => Send(a, ra, "OnTriggerEnter2D", b));
-                        messages.Add(() => Send(b, rb, "OnTriggerEnter2D", a));
+                        messages.Add(() => Pair(a, ra, b, rb, "OnTriggerEnter2D", b, a));
                     }
                     else
                     {
-                        messages.Add(() => Send(a, ra, "OnCollisionEnter2D", new Collision2D { collider = b, rigidbody = rb }));
-                        messages.Add(() => Send(b, rb, "OnCollisionEnter2D", new Collision2D { collider = a, rigidbody = ra }));
+                        messages.Add(() => Pair(a, ra, b, rb, "OnCollisionEnter2D", new Collision2D { collider = b, rigidbody = rb },
+                            new Collision2D { collider = a, rigidbody = ra }));
                     }
                 }
             }
@@ -381,6 +380,17 @@ namespace UnityEngine
                 {
                     box[k] = cols[k].bounds;
                 }
+            }
+        }
+
+        // Both sides hear of a contact, even if the first one's message disables its collider (Weapon and BasicEnemy both do);
+        // a contact whose collider an earlier contact's message of this step disabled sends nothing.
+        static void Pair(Collider2D a, Rigidbody2D ra, Collider2D b, Rigidbody2D rb, string message, object toA, object toB)
+        {
+            if (a.isActiveAndEnabled && b.isActiveAndEnabled)
+            {
+                Send(a, ra, message, toA);
+                Send(b, rb, message, toB);
             }
         }
 

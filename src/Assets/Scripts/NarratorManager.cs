@@ -19,7 +19,7 @@ public class NarratorManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-	
+		StartCoroutine(DelayAudio(delayTime));
 	}
 	
 	IEnumerator DelayAudio(float delay)

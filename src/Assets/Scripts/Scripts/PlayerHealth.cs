@@ -36,7 +36,7 @@ public class PlayerHealth : MonoBehaviour {
 
 	public static void ResetHealth()
 	{
-		HealthBarGod.AddHealthToPlayer ( maxHealth );
+		HealthBarGod.AddHealthToPlayer ( maxHealth - health );
 	}
 
 	public static bool CanAddHealth()

@@ -82,7 +82,8 @@ public class WeaponPoolController : MonoBehaviour
 		}
 		if (result == null)
 		{
-			result = addWeapon();
+			addWeapon();
+			result = getWeapon(original, position, rotation);
 		}
 		return result;
 	}

@@ -76,7 +76,6 @@ public class WinScreen : MonoBehaviour
         }
 
         Highscore.submitScore(num);
-        Score.addPinecones(Score.GetLocalPinecones());
 
         Score.setMultiplier(0);
         
