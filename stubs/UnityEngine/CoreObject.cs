@@ -517,9 +517,7 @@ namespace UnityEngine
 
         public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.Key == methodName); }
 
-        public bool IsInvoking(string methodName) { return invokes.Exists(i => i.Key == methodName); }
 
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }

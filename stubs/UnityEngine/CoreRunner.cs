@@ -393,15 +393,6 @@ namespace UnityEngine
         public override bool keepWaiting { get { return Time.realtimeSinceStartup < until - 1e-5f; } }
     }
 
-    public class WaitUntil : CustomYieldInstruction
-    {
-        Func<bool> predicate;
-
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
@@ -502,19 +493,16 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get { return realtimeSinceStartup; } }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1f;
         public static int frameCount { get; private set; }
         internal static float fixedTime;
-        internal static float levelLoadTime;
         internal static bool inFixed;
 
         internal static void Reset()
         {
-            deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = fixedTime = levelLoadTime = 0f;
+            deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = fixedTime = 0f;
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
             frameCount = 0;
@@ -539,7 +527,6 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool isLoaded { get { return name != null; } }
     }
 
     public static class SceneManager
@@ -549,7 +536,6 @@ namespace UnityEngine.SceneManagement
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
-        public static int sceneCountInBuildSettings { get { return Order().Count; } }
 
         static List<string> Order()
         {
@@ -593,7 +579,6 @@ namespace UnityEngine.SceneManagement
         internal static Scene SetActive(string name)
         {
             active = new Scene { name = name, buildIndex = Order().IndexOf(name) };
-            Time.levelLoadTime = Time.time;
             return active;
         }
 

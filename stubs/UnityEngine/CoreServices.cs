@@ -21,19 +21,16 @@ namespace UnityEngine
     public static class Input
     {
         static HashSet<KeyCode> down = new HashSet<KeyCode>(), held = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-        static bool mouseDown, mouseHeld, mouseUp;
+        static bool mouseDown, mouseHeld;
         static List<Touch> touchList = new List<Touch>();
 
         public static Vector3 mousePosition { get; private set; }
         public static Touch[] touches { get { return touchList.ToArray(); } }
-        public static int touchCount { get { return touchList.Count; } }
 
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
         public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
         public static bool GetButtonDown(string buttonName) { return buttonName == "Jump" && GetKeyDown(KeyCode.Space); }
 
         internal static void Clear()
@@ -42,7 +39,7 @@ namespace UnityEngine
             held.Clear();
             up.Clear();
             touchList.Clear();
-            mouseDown = mouseHeld = mouseUp = false;
+            mouseDown = mouseHeld = false;
         }
 
         // A key or button pressed in one frame is released in the next.
@@ -51,7 +48,6 @@ namespace UnityEngine
             up = held;
             held = new HashSet<KeyCode>();
             down.Clear();
-            mouseUp = mouseHeld;
             mouseDown = mouseHeld = false;
             touchList.Clear();
         }
@@ -88,7 +84,6 @@ namespace UnityEngine
 
         public static void InitState(int seed) { random = new System.Random(seed); }
 
-        public static float value { get { return (float)random.NextDouble(); } }
 
         public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
 
@@ -154,18 +149,14 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { Set(key, value); }
         public static void SetFloat(string key, float value) { Set(key, value); }
-        public static void SetString(string key, string value) { Set(key, value); }
 
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { JsonElement? e = Get(key); return e.HasValue && e.Value.ValueKind == JsonValueKind.Number && e.Value.TryGetInt32(out int i) ? i : defaultValue; }
         public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue) { JsonElement? e = Get(key); return e.HasValue && e.Value.ValueKind == JsonValueKind.Number ? e.Value.GetSingle() : defaultValue; }
-        public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue) { JsonElement? e = Get(key); return e.HasValue && e.Value.ValueKind == JsonValueKind.String ? e.Value.GetString() : defaultValue; }
 
         public static bool HasKey(string key) { return Get(key).HasValue; }
 
-        public static void DeleteKey(string key) { values.Remove(key); Save(); }
 
         public static void DeleteAll() { values.Clear(); Save(); }
 
@@ -184,7 +175,6 @@ namespace UnityEngine
 
         public static bool isMobilePlatform { get { return false; } }
 
-        public static bool isPlaying { get { return true; } }
 
         public static void Quit() { quit = true; }
     }

@@ -18,12 +18,6 @@ namespace UnityEngine
             set { localPosition_ = value; }
         }
 
-        public Quaternion localRotation
-        {
-            get { return localRotation_; }
-            set { localRotation_ = value; }
-        }
-
         public Vector3 localScale
         {
             get { return localScale_; }
@@ -138,8 +132,6 @@ namespace UnityEngine
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
         public void Rotate(Vector3 eulers) { localRotation_ = localRotation_ * Quaternion.Euler(eulers); }
-
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Net.Http;
 using System.Text.Json;
-using System.Text.Json.Serialization;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -78,8 +77,7 @@ namespace UnityEngine
     {
         private static readonly JsonSerializerOptions options = new JsonSerializerOptions
         {
-            IncludeFields = true,
-            NumberHandling = JsonNumberHandling.AllowReadingFromString
+            IncludeFields = true
         };
 
         public static T FromJson<T>(string json)

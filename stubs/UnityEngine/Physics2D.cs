@@ -205,22 +205,11 @@ namespace UnityEngine
     public static class Physics2D
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
+        static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+
         public static Vector2 gravity = new Vector2(0f, -9.81f);
 
         const float Contact = 0.01f;
-        static readonly bool[,] ignored = new bool[32, 32];
-        static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
-
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
-        {
-            ignored[layer1, layer2] = ignore;
-            ignored[layer2, layer1] = ignore;
-        }
-
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2)
-        {
-            return ignored[layer1, layer2];
-        }
 
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers)
         {
@@ -318,8 +307,7 @@ namespace UnityEngine
                 {
                     Collider2D a = cols[i], b = cols[j];
                     Rigidbody2D ra = bodies[i], rb = bodies[j];
-                    if (ra == null && rb == null || ra != null && ra == rb || a.gameObject == b.gameObject
-                        || ignored[a.gameObject.layer, b.gameObject.layer] || !Touch(box[i], box[j]))
+                    if (ra == null && rb == null || ra != null && ra == rb || a.gameObject == b.gameObject || !Touch(box[i], box[j]))
                     {
                         continue;
                     }

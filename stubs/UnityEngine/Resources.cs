@@ -39,10 +39,5 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static T Load<T>(string path) where T : Object
-        {
-            return Load(path) as T;
-        }
     }
 }
