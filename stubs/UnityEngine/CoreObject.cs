@@ -482,22 +482,6 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.done = true;
-            }
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine co in Runner.coroutines.FindAll(c => c.owner == this && c.methodName == methodName))
-            {
-                co.done = true;
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine co in Runner.coroutines.FindAll(c => c.owner == this))

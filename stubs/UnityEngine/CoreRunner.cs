@@ -112,11 +112,9 @@ namespace UnityEngine
             while (Time.fixedTime + Time.fixedDeltaTime <= Time.time + 1e-5f)
             {
                 Time.fixedTime += Time.fixedDeltaTime;
-                Time.inFixed = true;
                 Call("FixedUpdate");
                 Physics2D.Simulate(Time.fixedDeltaTime);
                 Resume(typeof(WaitForFixedUpdate));
-                Time.inFixed = false;
             }
             Call("Update");
             RunInvokes();
@@ -397,7 +395,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string methodName;
         internal bool done;
         Stack<IEnumerator> stack = new Stack<IEnumerator>();
         object waitingOn;
@@ -498,7 +495,6 @@ namespace UnityEngine
         public static float timeScale = 1f;
         public static int frameCount { get; private set; }
         internal static float fixedTime;
-        internal static bool inFixed;
 
         internal static void Reset()
         {
