@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -18,6 +19,11 @@ public class MenuTests
     {
         string prefs = System.IO.Path.GetTempFileName();
         System.IO.File.Delete(prefs);
+        // A new run of the game: the totals GameManager counts start at 0.
+        foreach (string counter in new[] { "pinecones", "icedCoffee" })
+        {
+            typeof(GameManager).GetField(counter, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+        }
         Managers(prefs);
         Assert.Equal(207, Score.getPinecones());
         Assert.Equal(0, PlayerPrefs.GetInt("TUTORIAL", -1));
@@ -27,13 +33,17 @@ public class MenuTests
         GameManager.SaveData();
         int total = PlayerPrefs.GetInt("TotalPinecones");
         GameManager.IncrementPinecone();
+        GameManager.IncrementPinecone();
+        Runner.Load("Intro");
+        Runner.Step();
+        Assert.Equal(total + 2, GameManager.GetPinecones());
         GameManager.IncrementIcedCoffee();
         GameManager.IncrementDeath();
         GameManager.SaveData();
 
         Managers(prefs);
         Assert.Equal(212, Score.getPinecones());
-        Assert.Equal(total + 1, GameManager.GetPinecones());
+        Assert.Equal(total + 2, GameManager.GetPinecones());
         Assert.Equal(1, GameManager.GetDeaths());
         Assert.True(GameManager.GetIcedCoffee() > 0);
         Assert.Equal(1, PlayerPrefs.GetInt("HasPlayed"));

@@ -298,8 +298,14 @@ public class MusicTests
     [InlineData("Boss Level 4", "Boss")]
     public void BackgroundMusicPerScene(string scene, string clip)
     {
-        Launch(scene, Bare, 0);
+        Launch(scene, Bare, 0, 0);
         Assert.Equal(clip, Music.clip == null ? null : Music.clip.name);
+        Runner.Load("Boss Level 1");
+        Runner.Step();
+        Assert.True(Plays("Boss") && Music.loop && Music.volume == 0.2f);
+        MusicPlayer.playNext(-1);
+        Runner.Run(121);
+        Assert.True(Plays("Boss") && Music.loop);
         Assert.Empty(Runner.Errors);
     }
 

@@ -170,7 +170,8 @@ public class RunTests
         GameObject car = null, gull = null, bin = null, can = null, coon = null, bins = null, lid = null, cart = null, lob = null;
         Load(() =>
         {
-            car = At("Car", 45, 1, "Enemy");
+            Level1.Enemy.SetActive(false);
+            car = At("Car", 75, 1, "Enemy");
             Level1.Add<BoxCollider2D>(car).size = new Vector2(1, 2);
             Level1.Add<Cars>(car, "m_Anim", Level1.Add<Animator>(car), "sr", Level1.Add<SpriteRenderer>(car),
                 "rb", Level1.Add<Rigidbody2D>(car), "speed", 3f);
@@ -179,38 +180,49 @@ public class RunTests
             Level1.Add<BoxCollider2D>(gull).isTrigger = true;
             Level1.Add<Rigidbody2D>(gull).isKinematic = true;
             Level1.Add<Seagull>(gull, "speed", 5f);
-            Level1.Add<BoxCollider2D>(bin = At("Bin", 15, 0.5f), "isTrigger", true, "size", new Vector2(2, 1));
+            Level1.Add<BoxCollider2D>(bin = At("Bin", 55, 0.5f), "isTrigger", true, "size", new Vector2(2, 1));
             Level1.Add<BoxCollider2D>(can = Level1.Make("Can", "Untagged", bin));
             coon = Level1.Make("Racoon", "Enemy", can);
-            Level1.Add<Racoon>(coon, "rb", Level1.Add<Rigidbody2D>(coon, "mass", 50f), "col", Level1.Add<BoxCollider2D>(coon, "isTrigger", true),
+            Level1.Add<Racoon>(coon, "rb", Level1.Add<Rigidbody2D>(coon, "mass", 50f), "col", Level1.Add<BoxCollider2D>(coon),
                 "sr", Level1.Add<SpriteRenderer>(coon), "anim", Level1.Add<Animator>(coon));
             Level1.Add<TrashCan>(can);
             Level1.Add<Rigidbody2D>(lid = Level1.Make("Lid")).gravityScale = 0;
-            Level1.Add<Rigidbody2D>(bins = At("Dumpster", 30, 5), "mass", 100f, "gravityScale", 0f);
+            Level1.Add<Rigidbody2D>(bins = At("Dumpster", 45, 5), "mass", 100f, "gravityScale", 0f);
             Level1.Add<TrashControl>(bins, "player", P.transform, "Lid", lid.GetComponent<Rigidbody2D>(), "racoon", coon, "flyman", coon.GetComponent<Racoon>());
-            cart = At("Trolley", 55, 0.6f);
+            cart = At("Trolley", 25, 0.6f);
             Level1.Add<BoxCollider2D>(cart);
             Level1.Add<AudioSource>(cart);
             Level1.Add<Rigidbody2D>(cart, "constraints", RigidbodyConstraints2D.FreezeAll);
             Level1.Add<Trolley>(cart, "player", P.transform);
-            lob = At("Lobster", 50, 1.5f);
+            lob = At("Lobster", 35, 1.5f);
             Level1.Add<BoxCollider2D>(lob);
             Level1.Add<Rigidbody2D>(lob);
             Level1.Add<SpriteRenderer>(lob);
             Level1.Add<Lobster>(lob);
         });
-        Runner.Step();
-        Assert.Null(coon.transform.parent);
-        Runner.Run(2);
-        Assert.True(car.GetComponent<SpriteRenderer>().enabled && car.transform.position.x < 43);
+        Runner.Run(0.5f);
+        Assert.True(coon.transform.parent == bin.transform && coon.transform.position.y == 0.5f);
+        Runner.Run(0.2f);
+        Assert.True(coon.transform.parent == null && coon.transform.position.y > 0.5f);
+        for (int i = 0; i < 100 && coon.transform.position.x - P.transform.position.x > 12; i++)
+        {
+            Runner.Step();
+        }
+        Click(coon.transform.position - new Vector3(0, 2, 0));
+        for (int i = 0; i < 30 && !coon.GetComponent<Animator>().GetBool("Dead"); i++)
+        {
+            Runner.Step();
+        }
+        Assert.True(coon.GetComponent<Animator>().GetBool("Dead"));
+        Assert.True(car.GetComponent<SpriteRenderer>().enabled && car.transform.position.x < 73);
         Assert.True(gull.GetComponent<Animator>().GetBool("Dead") && !gull.GetComponent<Rigidbody2D>().isKinematic);
-        Assert.True(can.layer == LayerMask.NameToLayer("Invincible") && !bin.GetComponent<BoxCollider2D>().enabled);
-        Assert.True(coon == null);
         Assert.True(bins.transform.localScale.x < 0.9f && lid.GetComponent<Rigidbody2D>().velocity.x > 0);
         Assert.True(cart.GetComponent<Rigidbody2D>().velocity.x < 0 && cart.GetComponent<AudioSource>().mute);
         float vx = lob.GetComponent<Rigidbody2D>().velocity.x;
         Assert.Equal(2f, Mathf.Abs(vx));
         Assert.Equal(vx < 0, lob.GetComponent<SpriteRenderer>().flipX);
+        Runner.Run(1.6f);
+        Assert.True(can.layer == LayerMask.NameToLayer("Invincible") && !bin.GetComponent<BoxCollider2D>().enabled);
         Assert.Empty(Runner.Errors);
     }
 

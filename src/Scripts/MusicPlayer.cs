@@ -124,7 +124,7 @@ public class MusicPlayer : MonoBehaviour
                     }
                     else
                     {
-                        Queue[1] = ac;
+                        Queue[0] = Queue[1] = ac;
                     }
                 }
             }

@@ -43,6 +43,10 @@ namespace UnityEngine
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
+            if (isKinematic)
+            {
+                return;
+            }
             if (mode == ForceMode2D.Impulse)
             {
                 velocity += force / mass;
@@ -60,6 +64,10 @@ namespace UnityEngine
 
         public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
         {
+            if (isKinematic)
+            {
+                return;
+            }
             if (mode == ForceMode2D.Impulse)
             {
                 angularVelocity += torque / mass * Mathf.Rad2Deg;
@@ -311,8 +319,12 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    now.Add((a, b));
                     bool trigger = a.isTrigger || b.isTrigger;
+                    if (!trigger && !Dynamic(ra) && !Dynamic(rb))
+                    {
+                        continue;
+                    }
+                    now.Add((a, b));
                     if (!trigger)
                     {
                         if (Dynamic(ra) && !Dynamic(rb))

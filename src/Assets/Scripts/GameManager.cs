@@ -31,7 +31,7 @@ public class GameManager : MonoBehaviour {
 	public void OnLevelWasLoaded(){
 		fixParallaxing ();
 
-		if (pinecones == 0 || icedCoffee == 0) {
+		if (pinecones == 0 && icedCoffee == 0) {
 			pinecones = GetPinecones ();
 			icedCoffee = GetIcedCoffee ();
 		}
