@@ -130,6 +130,10 @@ public class LevelTests
         PauseMenu menu = Pause.GetComponent<PauseMenu>();
         int vibrations = Handheld.vibrations;
         NixCoin(6);
+        GameObject rock = Make("Rock");
+        rock.transform.position = new Vector3(6, 1, 0);
+        Add<BoxCollider2D>(rock);
+        Add<Rigidbody2D>(rock, "isKinematic", true);
         Runner.Run(0.8f);
         Assert.True(DankCoinSaver.getUnlocked(Songs.TRACK_05));
         Assert.True(Pause.GetComponent<Animator>().GetBool("SongIn"));

@@ -122,7 +122,7 @@ public class MusicTests
         Assert.Equal("1", Music.clip.name);
         Assert.Equal(50, Score.getPinecones());
         int id = AudioRecycler.playSound(3, 0.7f);
-        AudioSource fx = gm.GetComponents<AudioSource>()[id + 1];
+        AudioSource fx = gm.GetComponents<AudioSource>()[id + 2];
         pm.MuteAudio();
         Assert.Equal(0f, fx.volume);
         pm.MuteAudio();
@@ -186,6 +186,22 @@ public class MusicTests
         Assert.True(Music.isPlaying);
         MusicPlayer.playWinSong();
         Assert.Equal("Win", Music.clip.name);
+        Time.timeScale = 1;
+        Runner.Run(125);
+        Assert.Equal("Win", Music.clip.name);
+        Assert.Empty(Runner.Errors);
+    }
+
+    [Fact]
+    public void FirstSceneMusicReturnsAfterASong()
+    {
+        Launch("Intro", Bare, 0, 0);
+        Play.Scene("MAIN MENU", () => Make("Player", "Player"));
+        Runner.Load("MAIN MENU");
+        Runner.Step();
+        MusicPlayer.playNext(-1);
+        Runner.Run(121);
+        Assert.True(Plays("Level 0") && Music.loop);
         Assert.Empty(Runner.Errors);
     }
 
@@ -237,12 +253,17 @@ public class MusicTests
         Assert.NotEqual(first, AudioRecycler.playSound(4));
         Runner.Run(0.6f);
         Assert.Equal(first, AudioRecycler.playSound(5, 0.7f));
-        AudioSource fx = gm.GetComponents<AudioSource>()[first + 1];
+        AudioSource fx = gm.GetComponents<AudioSource>()[first + 2];
         AudioRecycler.muteSound();
-        AudioSource quiet = gm.GetComponents<AudioSource>()[AudioRecycler.playSound(6, 0.8f) + 1];
+        AudioSource quiet = gm.GetComponents<AudioSource>()[AudioRecycler.playSound(6, 0.8f) + 2];
         Assert.True(fx.volume == 0 && quiet.volume == 0 && quiet.isPlaying);
         AudioRecycler.unmuteSound();
         Assert.True(fx.volume == 0.7f && quiet.volume == 0.8f);
+        AudioRecycler.playBgm(1);
+        AudioSource bgm = gm.GetComponents<AudioSource>()[1];
+        Assert.True(bgm.isPlaying && bgm.clip.name == "sound 1" && bgm.volume == 0.2f);
+        AudioRecycler.stopMusic();
+        Assert.False(bgm.isPlaying);
         SoundFXManager sfx = Add<SoundFXManager>(Add<AudioSource>(Make("Player")).gameObject, "audioClips", Clips(5).ToList());
         sfx.PlaySound(4);
         Assert.True(sfx.isSoundPlaying());

@@ -38,9 +38,9 @@ public class MineNixCoinAdapter : MonoBehaviour
 
     public void OnTriggerEnter2D(Collider2D other)
     {
-        GetComponent<CircleCollider2D>().enabled = false;
         if (other.tag == "Player")
         {
+            GetComponent<CircleCollider2D>().enabled = false;
             if(ableToGet)
             {
                 AudioRecycler.playSound(11, 1f);

@@ -131,7 +131,7 @@ public class MusicPlayer : MonoBehaviour
 
         } else //otherwise the queue is empty and it is adding that one clip
         {
-            Queue[0] = ac;
+            Queue[0] = Queue[1] = ac;
         }
     }
 
@@ -169,7 +169,7 @@ public class MusicPlayer : MonoBehaviour
                 aud.volume = 1f; //make sure that the music is loud
                 if(!isPlaying)
                 {
-                    self.StartCoroutine(self.waitForEnd());
+                    self.StartCoroutine("waitForEnd");
                 }
             }
         }
@@ -190,12 +190,12 @@ public class MusicPlayer : MonoBehaviour
         aud.volume = 1;
         aud.Play();
         isPaused = false;
-        self.StartCoroutine(self.waitForEnd());
+        self.StartCoroutine("waitForEnd");
     }
 
     public static void pause()
     {
-        self.StopCoroutine(self.waitForEnd());
+        self.StopCoroutine("waitForEnd");
         isPaused = true;
         songTime = aud.time;
         aud.Stop();
@@ -233,7 +233,8 @@ public class MusicPlayer : MonoBehaviour
 
     public static void playWinSong ()
     {
-        self.StopCoroutine(self.waitForEnd());
+        self.StopCoroutine("waitForEnd");
+        isPlaying = false;
         aud.Stop();
         aud.clip = Queue[2];
         aud.Play();

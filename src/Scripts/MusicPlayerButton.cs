@@ -34,7 +34,7 @@ public class MusicPlayerButton : MonoBehaviour
         {
             if(selected)
             {
-                playEmblem(true);
+                playEmblem(MusicPlayer.getPlayingIndex() == index);
                 childs[0].GetComponent<Text>().color = green;
                 childs[4].GetComponent<Text>().color = green;
             } else

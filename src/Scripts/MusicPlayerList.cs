@@ -217,7 +217,7 @@ public class MusicPlayerList : MonoBehaviour
     private void syncPlaying()
     {
         int index = MusicPlayer.getPlayingIndex()-1;
-        if (index >= -1)
+        if (index >= 0)
         {
             if (playing != null)
             {
@@ -303,17 +303,14 @@ public class MusicPlayerList : MonoBehaviour
 
     public void setToggleBool()
     {
-        if(showToggle.isOn)
+        showConfirm = !showToggle.isOn;
+        if(showConfirm)
         {
-            showConfirm = !showToggle.isOn;
-            if(showConfirm)
-            {
-                PlayerPrefs.SetInt("SHOWCONFIRM", 1);
-            }
-            else
-            {
-                PlayerPrefs.SetInt("SHOWCONFIRM", 0);
-            }
+            PlayerPrefs.SetInt("SHOWCONFIRM", 1);
+        }
+        else
+        {
+            PlayerPrefs.SetInt("SHOWCONFIRM", 0);
         }
     }
 

@@ -471,7 +471,20 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName)
         {
             MethodInfo m = Runner.FindMethod(GetType(), methodName);
-            return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { null }));
+            Coroutine co = StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { null }));
+            if (co != null)
+            {
+                co.methodName = methodName;
+            }
+            return co;
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            foreach (Coroutine co in Runner.coroutines.FindAll(c => c.owner == this && c.methodName == methodName))
+            {
+                co.done = true;
+            }
         }
 
         public void StopCoroutine(IEnumerator routine)

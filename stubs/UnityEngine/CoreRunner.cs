@@ -395,6 +395,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal string methodName;
         internal bool done;
         Stack<IEnumerator> stack = new Stack<IEnumerator>();
         object waitingOn;

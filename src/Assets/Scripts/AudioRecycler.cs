@@ -12,6 +12,7 @@ public class AudioRecycler : MonoBehaviour {
     private static bool muted = false;
     private static AudioRecycler self = null;
     private AudioSource bgmPlayer;
+    private float bgmVolume;
 
     private class Audio {
         public AudioSource aSource;
@@ -32,6 +33,7 @@ public class AudioRecycler : MonoBehaviour {
     {
         if(self == null) {
             self = this;
+            bgmPlayer = gameObject.AddComponent<AudioSource>();
         }
     }
 
@@ -54,7 +56,7 @@ public class AudioRecycler : MonoBehaviour {
     public static void playBgm(int i, float volume = 0.2f)
     {
         self.bgmPlayer.clip = self.bgm[i];
-        self.bgmPlayer.volume = volume;
+        self.bgmPlayer.volume = self.bgmVolume = volume;
         self.bgmPlayer.Play();
     }
     public static void stopMusic()
@@ -96,7 +98,7 @@ public class AudioRecycler : MonoBehaviour {
 
     private IEnumerator unduckEnum()
     {
-        float volume = 1;
+        float volume = bgmVolume;
         bgmPlayer.volume = volume;
         yield return null;
     }

@@ -218,8 +218,8 @@ public class DankCoinSaver : MonoBehaviour
 		{ Songs.NONE, "None" }
 	};
 
-	private static int UNLOCKED = 0;
-	private static int LOCKED = -1;
+	private const int UNLOCKED = 0;
+	private const int LOCKED = -1;
 
 	private void Awake()
 	{
