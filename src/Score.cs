@@ -222,7 +222,7 @@ public class Score : MonoBehaviour {
 	public static float getAccuracy()
 	{
 		
-		float acc = hits / throws;
+		float acc = throws == 0 ? 0 : hits / throws;
 		return acc;
 	}
 	public static int convertAccuracyToMultiplier (){

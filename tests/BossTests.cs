@@ -205,7 +205,7 @@ public class BossTests
     [Fact]
     public void J14_WinScreen()
     {
-        Boss(1, 3);
+        BossController b = Boss(1, 3);
         GameManager.authenticated = false;
         Score.resetHitsAndThrows();
         for (int i = 0; i < 4; i++)
@@ -219,6 +219,9 @@ public class BossTests
         int score = Score.getScore(), pinecones = Score.getPinecones();
         Runner.Press(KeyCode.A);
         Runner.Step();
+        Assert.False(Won.activeSelf);
+        b.triggerNextLevel();
+        Runner.Run(1.1f);
         Text[] texts = Play.Get<Text[]>(Win, "texts");
         Assert.True(Won.activeSelf);
         Assert.Equal(new[] { "York County - complete!", "40", "" + score, "" + (40 + score) * 7 }, texts.Select(t => t.text));

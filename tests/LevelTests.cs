@@ -71,6 +71,9 @@ public class LevelTests
         Runner.Run(3);
         Assert.True(pc.isDead && Player.GetComponent<Rigidbody2D>().isKinematic);
         Assert.True(Pause.GetComponent<Animator>().GetBool("GameOver"));
+        Runner.Press(KeyCode.Escape);
+        Runner.Step();
+        Assert.False(Pause.GetComponent<Animator>().GetBool("PauseIn"));
         Assert.Equal(deaths + 1, GameManager.GetDeaths());
         health = PlayerHealth.GetHealth();
         Pause.GetComponent<PauseMenu>().WatchAdToContinue();

@@ -85,10 +85,10 @@ public class OnlineTests : IDisposable
             texts = texts.Select(x => Label("Text", screen)).ToArray();
             win = Add<WinScreen>(screen, "gameWon", Make("GameWon"), "texts", texts, "txt_Total", Label("Total", screen));
         });
-        Runner.Load("Boss Level 1");
-        Runner.Step();
         Environment.SetEnvironmentVariable("UNITY_SOCIAL_USER", "moose");
         GameManager.authenticateEmail();
+        Runner.Load("Boss Level 1");
+        Runner.Step();
         Score.resetHitsAndThrows();
         Score.addThrows();
         Score.addHit();
@@ -120,6 +120,10 @@ public class OnlineTests : IDisposable
         info.swapScreen(2);
         Assert.Equal(new[] { false, true, false }, screens.Select(s => s.gameObject.activeSelf));
         Assert.Same(screens[1], info.GetComponent<ScrollRect>().content);
+        server.Stop();
+        sign.populateAllTime();
+        Loaded();
+        Assert.Equal("--", rows[0].text);
         Play.NoErrors();
     }
 
@@ -159,7 +163,7 @@ public class OnlineTests : IDisposable
             GameObject b = Make("Banner");
             t = t.Select(x => Label("Text", b)).ToArray();
             banner = Add<TwitterBannerController>(b, "firstTextObj", t[0].gameObject, "secondTextObj", t[1].gameObject,
-                "firstText", t[0], "secondText", t[1], "speed", 2f);
+                "firstText", t[0], "secondText", t[1], "speed", 400f);
         });
         Runner.Load("MAIN MENU");
         Until(() => t[1].text != "", 5);
@@ -167,7 +171,12 @@ public class OnlineTests : IDisposable
         Assert.All(feed.statuses, s => Assert.Contains(s.user.name + " said: " + s.text + "    ", t[1].text));
         Assert.NotEqual(feed.ToString(), t[1].text);
         Assert.Equal(t[1].text.Length * 8f, Play.Get<float>(banner, "width"));
-        Assert.All(t, x => Assert.Equal(-0.04f * Time.frameCount, x.transform.position.x, 3));
+        Assert.All(t, x => Assert.Equal(-8f * Time.frameCount, x.transform.position.x, 3));
+        float w = Play.Get<float>(banner, "width");
+        Runner.Run(w / 400);
+        Until(() => t[0].text != "", 5);
+        Assert.Contains(" said: ", t[0].text);
+        Assert.Equal(t[1].transform.position.x + w, t[0].transform.position.x, 0);
         Play.NoErrors();
     }
 

@@ -29,6 +29,12 @@ namespace com.minenix.kingofmaine.twitter
             var newText = ((TwitterFeed)tweets.result).ToString();
             getText().text = newText;
             width = CalculateLengthOfMessage(getText());
+            if (width == 0)
+                yield break;
+            yield return new WaitForSeconds(width / speed);
+            getOtherGameobject().transform.position = getGameobject().transform.position + Vector3.right * width;
+            pointer = 1 - pointer;
+            next();
         }
 
         private void next()

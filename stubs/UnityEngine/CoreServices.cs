@@ -175,6 +175,8 @@ namespace UnityEngine
 
         public static bool isMobilePlatform { get { return false; } }
 
+        public static bool isEditor { get { return false; } }
+
 
         public static void Quit() { quit = true; }
     }

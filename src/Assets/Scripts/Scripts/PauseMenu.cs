@@ -53,7 +53,7 @@ public class PauseMenu : MonoBehaviour
 	private Sprite SPR_muted;
 	[SerializeField]
 	private Image muteImage;
-	bool muted = false;
+	static bool muted = false;
 
 	// Use this for initialization
 	void Awake ()
@@ -127,7 +127,7 @@ public class PauseMenu : MonoBehaviour
 	void Update ()
 	{
 		//I think I made an escape button in the actual editor but thats bad (weh-U).
-		if ( Input.GetKeyDown ( KeyCode.Escape ) )
+		if ( !gameIsOver && Input.GetKeyDown ( KeyCode.Escape ) )
 		{
 			//slap in Pause if there is not other UI element up altready.
 			if ( !pauseIsIn && !songIsIn && !pineconeIsIn && !confirmIsIn )

@@ -19,15 +19,15 @@ public class ScoreTextAnimator : TextAnimator {
 		else 
 			anim.SetBool("RainbowBox",false);
 		
-		if ( dif <= 100 )
+		if ( 0 < dif && dif <= 100 )
 		{
 			anim.ResetTrigger("EvokeTier3");
 			anim.SetTrigger("EvokeTier3");
-		} else if ( dif <= 200 )
+		} else if ( 0 < dif && dif <= 200 )
 		{
 			anim.ResetTrigger("EvokeTier2");
 			anim.SetTrigger("EvokeTier2");
-		} else if ( dif <= int.MaxValue )
+		} else if ( 0 < dif )
 		{
 			anim.ResetTrigger("EvokeTier1");
 			anim.SetTrigger("EvokeTier1");

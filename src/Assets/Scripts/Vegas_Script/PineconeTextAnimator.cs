@@ -23,9 +23,10 @@ public class PineconeTextAnimator : TextAnimator
 
     public override void Animate(string newValue)
     {
+        StopAllCoroutines();
         int num = int.Parse(text.text);
         int num2 = int.Parse(newValue);
-        if (num != 0 && num - num2 < 101)
+        if (num != 0 && Math.Abs(num - num2) < 101)
         {
             StartCoroutine(changeValue(num, num2));
         }

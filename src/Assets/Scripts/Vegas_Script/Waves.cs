@@ -41,12 +41,13 @@ public class Waves : MonoBehaviour
 	private IEnumerator FadeTo(float aValue, float aTime)
 	{
 		float alpha = image.color.a;
-		for (float t = 0f; t < 0.7f; t += Time.deltaTime / aTime)
+		for (float t = 0f; t < 1f; t += Time.deltaTime / aTime)
 		{
 			Color newColor = new Color(1f, 1f, 1f, Mathf.Lerp(alpha, aValue, t));
 			image.color = newColor;
 			yield return null;
 		}
+		image.color = new Color(1f, 1f, 1f, aValue);
 	}
 
 	private IEnumerator ShowWave()

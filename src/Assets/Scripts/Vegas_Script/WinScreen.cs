@@ -39,7 +39,7 @@ public class WinScreen : MonoBehaviour
 
     private void Update()
     {
-        if (Input.GetKeyDown(KeyCode.A))
+        if (Application.isEditor && Input.GetKeyDown(KeyCode.A))
         {
             levelWon();
         }
@@ -50,7 +50,7 @@ public class WinScreen : MonoBehaviour
 
         Time.timeScale = 0f;
         gameWon.SetActive(true);
-        AudioRecycler.playSound(UnityEngine.Random.Range(54, 55), 1f);
+        AudioRecycler.playSound(UnityEngine.Random.Range(54, 56), 1f);
         if (texts[0] != null)
         {
             texts[0].text = GameManager.getCounty() + " - complete!";

@@ -8,7 +8,6 @@ public class Highscore : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         that = this;
-        submitScore(Random.Range(0, 10000));
 
 	}
 	
@@ -26,7 +25,7 @@ public class Highscore : MonoBehaviour {
         WWWForm form = new WWWForm();
         form.AddField("score", score);
         form.AddField("email", GameManager.username);
-        form.AddField("level", Random.Range(0,3));
+        form.AddField("level", DankCoinSaver.getLevel());
         form.AddField("name", SystemInfo.deviceName);
         WWW www = new WWW(url,form);
         that.StartCoroutine(sendRequest(www));
@@ -44,28 +43,28 @@ public class Highscore : MonoBehaviour {
     public static IEnumerator getAllTime () {
         WWW www = new WWW("http://server.example/Highscores/AllTime.php");
         yield return www;
-        HighscoreResponse poop = JsonUtility.FromJson<HighscoreResponse>(www.text);
+        HighscoreResponse poop = www.error == null ? JsonUtility.FromJson<HighscoreResponse>(www.text) : null;
         yield return poop;
     }
 
     public static IEnumerator getMonth () {
         WWW www = new WWW("http://server.example/Highscores/Month.php");
         yield return www;
-        HighscoreResponse poop = JsonUtility.FromJson<HighscoreResponse>(www.text);
+        HighscoreResponse poop = www.error == null ? JsonUtility.FromJson<HighscoreResponse>(www.text) : null;
         yield return poop;
     }
 
     public static IEnumerator getDay () {
         WWW www = new WWW("http://server.example/Highscores/Day.php");
         yield return www;
-        HighscoreResponse poop = JsonUtility.FromJson<HighscoreResponse>(www.text);
+        HighscoreResponse poop = www.error == null ? JsonUtility.FromJson<HighscoreResponse>(www.text) : null;
         yield return poop;
     }
 
     public static IEnumerator getWeek () {
         WWW www = new WWW("http://server.example/Highscores/Week.php");
         yield return www;
-        HighscoreResponse poop = JsonUtility.FromJson<HighscoreResponse>(www.text);
+        HighscoreResponse poop = www.error == null ? JsonUtility.FromJson<HighscoreResponse>(www.text) : null;
         yield return poop;
     }
 

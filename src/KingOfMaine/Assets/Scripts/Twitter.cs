@@ -30,10 +30,10 @@ namespace com.minenix.kingofmaine.twitter
         public void randomize()
         {
             Tweet currentTweet;
-            for(int a=0;a<20;a++)
+            for(int a=0;a<20 && statuses.Length>0;a++)
             {
-                int r1 = (int) (UnityEngine.Random.Range(0f,1f)*statuses.Length);
-                int r2 = (int) (UnityEngine.Random.Range(0f,1f)*statuses.Length);
+                int r1 = UnityEngine.Random.Range(0,statuses.Length);
+                int r2 = UnityEngine.Random.Range(0,statuses.Length);
                 currentTweet = statuses[r1];
                 statuses[r1] = statuses[r2];
                 statuses[r2] = currentTweet;

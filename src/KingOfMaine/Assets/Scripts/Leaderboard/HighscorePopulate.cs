@@ -51,27 +51,27 @@ public class HighscorePopulate : MonoBehaviour {
         loading = true;
         CoroutineWithData coroutine = new CoroutineWithData(this,Highscore.getAllTime());
         yield return coroutine.coroutine;
-        populateListings(((HighscoreResponse)coroutine.result).scores);
+        populateListings((coroutine.result as HighscoreResponse)?.scores);
     }
     private IEnumerator populateWeekEnum () {
         loading = true;
         CoroutineWithData coroutine = new CoroutineWithData(this,Highscore.getWeek());
         yield return coroutine.coroutine;
-        populateListings(((HighscoreResponse)coroutine.result).scores);
+        populateListings((coroutine.result as HighscoreResponse)?.scores);
     }
 
     private IEnumerator populateMonthEnum () {
         loading = true;
         CoroutineWithData coroutine = new CoroutineWithData(this,Highscore.getMonth());
         yield return coroutine.coroutine;
-        populateListings(((HighscoreResponse)coroutine.result).scores);
+        populateListings((coroutine.result as HighscoreResponse)?.scores);
     }
 
 
     private void populateListings (HighscoreEntry[] entries) {
         contentBox.localPosition = new Vector3(contentBox.localPosition.x,0,contentBox.localPosition.z);
         int i = 0;
-        for (; i < Mathf.Min(entries.Length,listings.Length); i++) {
+        for (; i < Mathf.Min(entries == null ? 0 : entries.Length,listings.Length); i++) {
             listings[i].rank.text = "#"+(i+1);
             listings[i].name.text = entries[i].name;
             listings[i].score.text = string.Empty+entries[i].score;

@@ -96,6 +96,6 @@ public class ScoreUI : MonoBehaviour
 		enemyPos += Vector3.up * 2 * dist;
 		newObj._transform.position = enemyPos;
 		AudioRecycler.playSound ( 5, 1 );
-		newObj._text.text = "+" + score;
+		newObj._text.text = (score < 0 ? "" : "+") + score;
 	}
 }
