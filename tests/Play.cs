@@ -18,6 +18,7 @@ public static class Play
     {
         prefsFile = prefsFile ?? Path.Combine(Path.GetTempPath(), "kom-" + Guid.NewGuid().ToString("N") + ".prefs.json");
         Runner.Reset(prefsFile);
+        PlayerHealth.SetMaxHealth(); // a new run starts unhurt, whatever an earlier test did to the static health
         builders.Clear();
         SceneManager.sceneLoaded += (scene, mode) =>
         {

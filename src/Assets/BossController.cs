@@ -49,6 +49,7 @@ public class BossController : MonoBehaviour {
 	protected	Color normal = new Color (1f, 1f, 1f, 1f);
 	[SerializeField]
 	protected	Color redMad = new Color (0.91f, 0.24f, 0.24f, 1f);
+	protected	IEnumerator colourFade;
 
 	[SerializeField]
 	private WinScreen s_winScreen;
@@ -93,8 +94,9 @@ public class BossController : MonoBehaviour {
 	}
 	protected	GameObject	getInactiveItemInPool()
 	{
+		int first = Random.Range (0, weapons.Length);
 		for (int i = 0; i < weapons.Length; i++) {
-			int randomChoose = Random.Range (0, weapons.Length);
+			int randomChoose = (first + i) % weapons.Length;
 			if (!weapons [randomChoose].activeSelf) {
 				return weapons [randomChoose];
 			}
@@ -208,7 +210,7 @@ public class BossController : MonoBehaviour {
 	}
 	protected	virtual	void	determineAdds()
 	{
-		int randomChoose = Random.Range (1, 5);
+		int randomChoose = Random.Range (1, 6);
 		switch (randomChoose) {
 		case 1:
 			spawnAdds (1, 0, 0);
@@ -295,10 +297,12 @@ public class BossController : MonoBehaviour {
 	{
 		bool b = c == 1;
 		if (!enraged) {
+			if (colourFade != null)
+				StopCoroutine (colourFade);
 			if (b) {
-				StartCoroutine (changeColour (normal));
+				StartCoroutine (colourFade = changeColour (normal));
 			} else {
-				StartCoroutine (changeColour (redMad));
+				StartCoroutine (colourFade = changeColour (redMad));
 			}
 		}
 		invicable = b;

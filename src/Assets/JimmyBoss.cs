@@ -94,8 +94,9 @@ public class JimmyBoss : MonoBehaviour {
 	}
 	private GameObject	getInactiveItemInPool()
 	{
+		int first = Random.Range (0, weapons.Length);
 		for (int i = 0; i < weapons.Length; i++) {
-			int randomChoose = Random.Range (0, weapons.Length);
+			int randomChoose = (first + i) % weapons.Length;
 			if (!weapons [randomChoose].activeSelf) {
 				return weapons [randomChoose];
 			}

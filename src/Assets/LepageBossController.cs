@@ -24,10 +24,12 @@ public class LepageBossController : BossController {
 	{
 		bool b = c == 1;
 		if (!enraged) {
+			if (colourFade != null)
+				StopCoroutine (colourFade);
 			if (b) {
-				StartCoroutine (changeColour (normal));
+				StartCoroutine (colourFade = changeColour (normal));
 			} else {
-				StartCoroutine (changeColour (redMad));
+				StartCoroutine (colourFade = changeColour (redMad));
 			}
 		}
 		for (int i = 0; i < lbcs.Length; i++) {
@@ -102,7 +104,7 @@ public class LepageBossController : BossController {
 			HealthBarGod.ModifyFireToEnemy (rage);
 			sr.color = white;
 			invicable = false;
-			if (maxHealth - (maxHealth - health) > healthStages [0]) {
+			if (maxHealth - (maxHealth - health) > healthStages [1]) {
 				multiThrow = false;
 			}
 		} else {

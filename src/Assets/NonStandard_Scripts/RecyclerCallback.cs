@@ -47,5 +47,5 @@ internal class RecyclerCallback : MonoBehaviour
 		}
 	}
 
-	private static float SPRITE_WIDTH = 30f;
+	private float SPRITE_WIDTH = 30f;
 }

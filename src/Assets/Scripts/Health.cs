@@ -16,7 +16,10 @@ public class Health : MonoBehaviour
 
     public void Damage(int amt)
     {
-        SendMessage("Hit", SendMessageOptions.DontRequireReceiver);
+        if (amt > 0)
+        {
+            SendMessage("Hit", SendMessageOptions.DontRequireReceiver);
+        }
 
         health -= amt;
         health = Mathf.Clamp(health, 0, maxHP);

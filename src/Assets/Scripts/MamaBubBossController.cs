@@ -114,7 +114,7 @@ public class MamaBubBossController : BossController
 
     virtual protected void determineAdds()
     {
-        switch (Random.Range(1, 5))
+        switch (Random.Range(1, 6))
         {
             case 1:
                 spawnAdds(1, 0, 0);

@@ -24,7 +24,6 @@ public class Parallaxing : MonoBehaviour {
 	private void setupParallaxing()
 	{
 		cam = Camera.main.transform;
-		reltiveParallaxing = false;
 		lastCamPos = Camera.main.transform.position;
 
 
@@ -67,9 +66,8 @@ public class Parallaxing : MonoBehaviour {
 				float targetPosY = parallaxObjects [i].transform.position.y + parallaxY;
 
 				parallaxObjects [i].transform.position = new Vector3 (targetPosX, targetPosY, parallaxObjects [i].transform.position.z);
-
-				lastCamPos = Camera.main.transform.position;
 			}
 		}
+		lastCamPos = Camera.main.transform.position;
 	}
 }

@@ -48,10 +48,11 @@ public class TrashControl : MonoBehaviour {
     }
 
     void OnCollisionEnter2D(Collision2D other) {
-        if (other.gameObject.tag == "ThrowableItem" || other.gameObject.tag == "Player")
+        if ((other.gameObject.tag == "ThrowableItem" || other.gameObject.tag == "Player") && racoonIn)
         {
             flyman.Fly();
             TrashFly();
+            racoonIn = false;
         }
     }
 

@@ -41,7 +41,10 @@ public class Trolley : MonoBehaviour
             && other.gameObject.tag != "CleanUp")
         {
             Rigidbody2D itemHit = other.gameObject.GetComponent<Rigidbody2D>();
-            itemHit.AddRelativeForce(Vector3.up * Mathf.Abs(itemHit.velocity.x) * 5, ForceMode2D.Impulse);
+            if (itemHit != null)
+            {
+                itemHit.AddRelativeForce(Vector3.up * Mathf.Abs(itemHit.velocity.x) * 5, ForceMode2D.Impulse);
+            }
         }
     }
 

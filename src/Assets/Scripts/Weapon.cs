@@ -108,7 +108,7 @@ public class Weapon : MonoBehaviour {
                 Camera2DFollow.ShakeCamera(0.15f, 0.4f);
             }
         }
-        else
+        else if (other.gameObject.tag != "EnemyWeapon")
         {
             //if he throws it and it hits nothing (or something passive, in this case) then it's destroyed
             StartCoroutine(DestroyWeapon(false));

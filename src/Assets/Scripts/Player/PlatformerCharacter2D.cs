@@ -157,7 +157,7 @@ public class PlatformerCharacter2D : MonoBehaviour
                         if (touch.phase == TouchPhase.Began && !UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(touch.fingerId))
                         {
                             Vector2 touchPos = Camera.main.WorldToViewportPoint(Camera.main.ScreenToWorldPoint(touch.position));
-                            m_Jump = (touchPos.x < 0.3f);
+                            m_Jump = m_Jump || (touchPos.x < 0.3f);
                             if (touchPos.x > 0.3f && canThrow)
                                 StartCoroutine(throwBetter());
                         }
@@ -185,7 +185,7 @@ public class PlatformerCharacter2D : MonoBehaviour
                                 if (touch.phase == TouchPhase.Began)
                                 {
                                     Vector2 touchPos = Camera.main.WorldToViewportPoint(Camera.main.ScreenToWorldPoint(touch.position));
-                                    m_Jump = (touchPos.x < 0.3f);
+                                    m_Jump = m_Jump || (touchPos.x < 0.3f);
                                 }
                             }
                     }
@@ -254,20 +254,22 @@ public class PlatformerCharacter2D : MonoBehaviour
     {
         if (isSpeedingUp)
         {
+            StopCoroutine(callRampUpSpeed);
             isSpeedingUp = false;
         }
         else if (isSlowingDown)
         {
-            StopCoroutine(RampDownSpeed(newSpeed));
+            StopCoroutine(callRampDownSpeed);
+            isSlowingDown = false;
         }
 
         if (speed > newSpeed)
         {
-            StartCoroutine(RampDownSpeed(newSpeed));
+            StartCoroutine(callRampDownSpeed = RampDownSpeed(newSpeed));
         }
         else
         {
-            StartCoroutine(RampUpSpeed(newSpeed));
+            StartCoroutine(callRampUpSpeed = RampUpSpeed(newSpeed));
         }
     }
 

@@ -29,6 +29,7 @@ public class PlayerBoomerang : PlayerWeapon
             float dirX = 2; //right
 
             float height = 20;
+            body.gravityScale = 1;
             height = 8f + Vector3.Distance(transform.position, point) * 0.2f * body.gravityScale;
 
             Vector3 newVelocity = point - transform.position;

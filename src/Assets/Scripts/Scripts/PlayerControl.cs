@@ -99,8 +99,8 @@ public class PlayerControl : MonoBehaviour
 		//chane the chance of taunting, in float for better division
 		float tauntChance = Random.Range(0f, 100f);
 
-		//if the random number is greater than the probablity
-		if (tauntChance > tauntProbability)
+		//if the random number is less than the probablity
+		if (tauntChance < tauntProbability)
 		{
 			//skip time by this amount
 			yield return new WaitForSeconds(tauntDelay);
