@@ -1,4 +1,3 @@
-using velvara.smooth.twitter;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;

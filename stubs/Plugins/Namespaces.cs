@@ -1,14 +1,7 @@
-// Stand-in for two imported namespaces the scripts use nothing from: DialogueManager and velvara.smooth.twitter.
+// Stand-in for an imported namespace the scripts use nothing from: DialogueManager.
 namespace DialogueManager
 {
     internal class DialoguePlaceholder
-    {
-    }
-}
-
-namespace velvara.smooth.twitter
-{
-    internal class TwitterPlaceholder
     {
     }
 }
