@@ -227,9 +227,7 @@ public class Score : MonoBehaviour {
 	}
 	public static int convertAccuracyToMultiplier (){
 		
-		int q = Mathf.RoundToInt (getAccuracy() * 100);
-
-		return q;
+		return Mathf.RoundToInt (getAccuracy() * 100);
 	}
 
     public static void setConsecutive(int i) {

@@ -17,7 +17,7 @@ public class HipsterBossController : BossController {
 			Rigidbody2D rb = item.GetComponent <Rigidbody2D> ();
 			item.SetActive (true);
 			rb.transform.rotation = Quaternion.identity;
-			rb.velocity = (Vector3)new Vector2 (GetComponent<Rigidbody2D> ().velocity.x, 0);
+			rb.velocity = new Vector2 (GetComponent<Rigidbody2D> ().velocity.x, 0);
 			rb.AddRelativeForce (new Vector2 (targetVec_cpy.x * (valuex + throwspeed * throwspeed * throwspeed) * rb.mass, targetVec_cpy.y * Random.Range (30, 70) * rb.mass));
 			rb.AddTorque (targetVec_cpy.x * 10);
 		} else {
@@ -28,7 +28,7 @@ public class HipsterBossController : BossController {
 				Rigidbody2D rb = item.GetComponent <Rigidbody2D> ();
 				item.SetActive (true);
 				rb.transform.rotation = Quaternion.identity;
-				rb.velocity = (Vector3)new Vector2 (GetComponent<Rigidbody2D> ().velocity.x, 0);
+				rb.velocity = new Vector2 (GetComponent<Rigidbody2D> ().velocity.x, 0);
 				rb.AddRelativeForce (new Vector2 (targetVec_cpy.x * (valuex + throwspeed * throwspeed * throwspeed) * rb.mass, targetVec_cpy.y * Random.Range (30, 70) * rb.mass));
 				rb.AddTorque (targetVec_cpy.x * 10);
 			}

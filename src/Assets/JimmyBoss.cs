@@ -88,7 +88,7 @@ public class JimmyBoss : MonoBehaviour {
 		Rigidbody2D rb = item.GetComponent <Rigidbody2D> ();
 		item.SetActive (true);
 		rb.transform.rotation = Quaternion.identity;
-		rb.velocity = (Vector3)new Vector2 (GetComponent<Rigidbody2D> ().velocity.x, 0);
+		rb.velocity = new Vector2 (GetComponent<Rigidbody2D> ().velocity.x, 0);
 		rb.AddRelativeForce (new Vector2 (target.x * valuex * rb.mass, target.y * Random.Range (30, 70) * rb.mass));
 		rb.AddTorque (target.x * 5);
 	}

@@ -72,7 +72,7 @@ public class LepageBossController : BossController {
 			FireBall fb = item.GetComponent<FireBall> ();
 			item.SetActive (true);
 			fb.TriggerAni ();
-			rb.velocity = (Vector3)new Vector2 (GetComponent<Rigidbody2D> ().velocity.x, 0);
+			rb.velocity = new Vector2 (GetComponent<Rigidbody2D> ().velocity.x, 0);
 			rb.AddRelativeForce (new Vector2 (targetVec_cpy.x * (valuex + throwspeed * throwspeed * throwspeed) * rb.mass, targetVec_cpy.y * Random.Range (30, 70) * rb.mass));
 		} else {
 			for (int i = 0; i < 3; i++) {
@@ -83,7 +83,7 @@ public class LepageBossController : BossController {
 				FireBall fb = item.GetComponent<FireBall> ();
 				item.SetActive (true);
 				fb.TriggerAni ();
-				rb.velocity = (Vector3)new Vector2 (GetComponent<Rigidbody2D> ().velocity.x, 0);
+				rb.velocity = new Vector2 (GetComponent<Rigidbody2D> ().velocity.x, 0);
 				rb.AddRelativeForce (new Vector2 (targetVec_cpy.x * (valuex + throwspeed * throwspeed * throwspeed) * rb.mass, targetVec_cpy.y * Random.Range (30, 70) * rb.mass));
 			}
 		}

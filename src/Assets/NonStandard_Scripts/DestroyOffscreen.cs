@@ -8,15 +8,15 @@ public class DestroyOffscreen : MonoBehaviour
 
 	public void Start()
 	{
-		rend = this.GetComponent<SpriteRenderer>();
-		rb = this.GetComponent<Rigidbody2D>();
+		rend = GetComponent<SpriteRenderer>();
+		rb = GetComponent<Rigidbody2D>();
 	}
 
 	public virtual void Update()
 	{
 		if (!rend.isVisible)
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 			rb.velocity = Vector2.zero;
 			rb.angularVelocity = 0f;
 		}

@@ -13,7 +13,7 @@ internal class RecyclerCallback : MonoBehaviour
 
 	private void Start()
 	{
-		randomizer = base.gameObject.GetComponent<SpriteRandomizer>();
+		randomizer = GetComponent<SpriteRandomizer>();
 		if (player == null)
 		{
 			player = GameObject.FindWithTag("Player");
@@ -27,7 +27,7 @@ internal class RecyclerCallback : MonoBehaviour
 
 	public void setSpriteWidth(float width)
 	{
-		SPRITE_WIDTH = width;
+		spriteWidth = width;
 	}
 
 	public void setID(int i)
@@ -37,7 +37,7 @@ internal class RecyclerCallback : MonoBehaviour
 
 	public void FixedUpdate()
 	{
-		if (player.transform.position.x - base.transform.position.x > (float)callback.MAX_DISTANCE + SPRITE_WIDTH)
+		if (player.transform.position.x - transform.position.x > callback.MAX_DISTANCE + spriteWidth)
 		{
 			if (randomizer != null)
 			{
@@ -47,5 +47,5 @@ internal class RecyclerCallback : MonoBehaviour
 		}
 	}
 
-	private float SPRITE_WIDTH = 30f;
+	private float spriteWidth = 30f;
 }

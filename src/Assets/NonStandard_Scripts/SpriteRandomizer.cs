@@ -10,7 +10,7 @@ public class SpriteRandomizer : MonoBehaviour
 
 	public void Awake()
 	{
-		spriteRenderer = this.gameObject.GetComponent<SpriteRenderer>();
+		spriteRenderer = GetComponent<SpriteRenderer>();
 	}
 
 	public void Start()

@@ -43,14 +43,14 @@ public class SpriteRecycler : MonoBehaviour
 		objects = new List<GameObject>();
 		for (int i = 0; i < elementsCount; i++)
 		{
-			GameObject gameObject = Object.Instantiate(recyclerPrefab);
-			gameObject.transform.parent = base.gameObject.transform;
-			Vector3 vector = (gameObject.transform.position = new Vector3(startingPosition.x + (float)i * spriteWidth, startingPosition.y, startingPosition.z));
-			RecyclerCallback recyclerCallback = gameObject.AddComponent<RecyclerCallback>();
+			GameObject element = Object.Instantiate(recyclerPrefab);
+			element.transform.parent = transform;
+			element.transform.position = new Vector3(startingPosition.x + i * spriteWidth, startingPosition.y, startingPosition.z);
+			RecyclerCallback recyclerCallback = element.AddComponent<RecyclerCallback>();
 			recyclerCallback.setCallback(this);
 			recyclerCallback.setSpriteWidth(spriteWidth);
 			recyclerCallback.setID(i);
-			objects.Add(gameObject);
+			objects.Add(element);
 		}
 		lastRecycledIndex = elementsCount - 1;
 	}
@@ -66,9 +66,9 @@ public class SpriteRecycler : MonoBehaviour
 
 	private void recycle(int i)
 	{
-		GameObject gameObject = objects[i];
+		GameObject element = objects[i];
 		float x = objects[lastRecycledIndex].transform.position.x;
-		Vector3 vector = (gameObject.transform.position = new Vector3(x + spriteWidth, objects[0].transform.position.y, startingPosition.z));
+		element.transform.position = new Vector3(x + spriteWidth, objects[0].transform.position.y, startingPosition.z);
 		lastRecycledIndex = i;
 	}
 }

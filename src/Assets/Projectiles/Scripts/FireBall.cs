@@ -40,12 +40,12 @@ public class FireBall : Explode
 			changePhase(3);
 			rb.velocity = Vector2.zero;
 			rb.angularVelocity = 0f;
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 		if (other.tag == "ThrowableItem" && collidesWithThrowable)
 		{
 			other.gameObject.SetActive(!destroysOther);
-			base.gameObject.SetActive(!destroysSelf);
+			gameObject.SetActive(!destroysSelf);
 		}
 	}
 }

@@ -192,12 +192,12 @@ public class PauseMenu : MonoBehaviour
 
 	public void syncSong( int i )
 	{
-            title.text = DankCoinSaver.getName(i + 1 - 1);
-		header.text = "'" + DankCoinSaver.getName(i + 1 - 1) + "'";
+            title.text = DankCoinSaver.getName(i);
+		header.text = "'" + DankCoinSaver.getName(i) + "'";
 
-            details.text = DankCoinSaver.getProduced(i + 1 - 1);
+            details.text = DankCoinSaver.getProduced(i);
             
-		feat.text = DankCoinSaver.getFeaturing(i + 1 - 1);
+		feat.text = DankCoinSaver.getFeaturing(i);
 		Pause ( "Song" );
 
 		songInt = i - 3;

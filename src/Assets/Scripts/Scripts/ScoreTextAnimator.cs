@@ -19,11 +19,11 @@ public class ScoreTextAnimator : TextAnimator {
 		else 
 			anim.SetBool("RainbowBox",false);
 		
-		if ( 0 < dif && dif <= 100 )
+		if ( 0 < dif && dif <= Score.TIER_THREE )
 		{
 			anim.ResetTrigger("EvokeTier3");
 			anim.SetTrigger("EvokeTier3");
-		} else if ( 0 < dif && dif <= 200 )
+		} else if ( 0 < dif && dif <= Score.TIER_TWO )
 		{
 			anim.ResetTrigger("EvokeTier2");
 			anim.SetTrigger("EvokeTier2");

@@ -24,15 +24,15 @@ public class PineconeTextAnimator : TextAnimator
     public override void Animate(string newValue)
     {
         StopAllCoroutines();
-        int num = int.Parse(text.text);
-        int num2 = int.Parse(newValue);
-        if (num != 0 && Math.Abs(num - num2) < 101)
+        int prevCount = int.Parse(text.text);
+        int newCount = int.Parse(newValue);
+        if (prevCount != 0 && Math.Abs(prevCount - newCount) < 101)
         {
-            StartCoroutine(changeValue(num, num2));
+            StartCoroutine(changeValue(prevCount, newCount));
         }
         else
         {
-            changeValueImmediately(num2);
+            changeValueImmediately(newCount);
         }
     }
 
@@ -43,8 +43,8 @@ public class PineconeTextAnimator : TextAnimator
         {
             canArrow = false;
         }
-        int num = Math.Abs(newCount - prevCount);
-        float timeToWait = 0.5f / (float)num;
+        int steps = Math.Abs(newCount - prevCount);
+        float timeToWait = 0.5f / steps;
         if (newCount < prevCount)
         {
             while (prevCount >= newCount)

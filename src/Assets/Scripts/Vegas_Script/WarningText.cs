@@ -12,6 +12,6 @@ public class WarningText : MonoBehaviour
 
 	public void ChangeActive()
 	{
-		base.gameObject.SetActive(!base.gameObject.activeSelf);
+		gameObject.SetActive(!gameObject.activeSelf);
 	}
 }

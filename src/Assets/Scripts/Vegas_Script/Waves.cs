@@ -32,9 +32,9 @@ public class Waves : MonoBehaviour
 		if (on)
 		{
 			index += Time.deltaTime;
-			float num = amplitudeX * Mathf.Cos(omegaX * index);
-			float num2 = Mathf.Abs(amplitudeY * Mathf.Sin(omegaY * index));
-			base.transform.localPosition = new Vector3(num, num2, 0f);
+			float x = amplitudeX * Mathf.Cos(omegaX * index);
+			float y = Mathf.Abs(amplitudeY * Mathf.Sin(omegaY * index));
+			transform.localPosition = new Vector3(x, y, 0f);
 		}
 	}
 

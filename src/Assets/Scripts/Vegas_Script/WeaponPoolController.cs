@@ -33,11 +33,11 @@ public class WeaponPoolController : MonoBehaviour
 
 	private static GameObject addWeapon()
 	{
-		Weapon component;
-		self.weapons.Add(component = Object.Instantiate(self.original, self.gameObject.transform).GetComponent<Weapon>());
-		component.reset(Vector3.one, Quaternion.identity);
-		component.gameObject.SetActive(false);
-		return component.gameObject;
+		Weapon weapon = Object.Instantiate(self.original, self.transform).GetComponent<Weapon>();
+		self.weapons.Add(weapon);
+		weapon.reset(Vector3.one, Quaternion.identity);
+		weapon.gameObject.SetActive(false);
+		return weapon.gameObject;
 	}
 
 	private static void setOriginal(GameObject original)

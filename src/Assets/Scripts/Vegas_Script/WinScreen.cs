@@ -68,14 +68,14 @@ public class WinScreen : MonoBehaviour
         }
 
 
-        int num = Score.GetLocalPinecones() + Score.getScore();
-        num = num * (Score.convertAccuracyToMultiplier() / 10);
+        int total = Score.GetLocalPinecones() + Score.getScore();
+        total = total * (Score.convertAccuracyToMultiplier() / 10);
         if (texts[3] != null)
         {
-            texts[3].text = "" + num;
+            texts[3].text = "" + total;
         }
 
-        Highscore.submitScore(num);
+        Highscore.submitScore(total);
 
         Score.setMultiplier(0);
         

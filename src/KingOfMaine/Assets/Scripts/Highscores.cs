@@ -3,11 +3,11 @@ using System.Collections;
 
 public class Highscore : MonoBehaviour {
 
-    private static Highscore that;
+    private static Highscore self;
 
 	// Use this for initialization
 	void Start () {
-        that = this;
+        self = this;
 
 	}
 	
@@ -28,7 +28,7 @@ public class Highscore : MonoBehaviour {
         form.AddField("level", DankCoinSaver.getLevel());
         form.AddField("name", SystemInfo.deviceName);
         WWW www = new WWW(url,form);
-        that.StartCoroutine(sendRequest(www));
+        self.StartCoroutine(sendRequest(www));
     }
 
     private static IEnumerator sendRequest (WWW www) {
@@ -43,29 +43,29 @@ public class Highscore : MonoBehaviour {
     public static IEnumerator getAllTime () {
         WWW www = new WWW("http://server.example/Highscores/AllTime.php");
         yield return www;
-        HighscoreResponse poop = www.error == null ? JsonUtility.FromJson<HighscoreResponse>(www.text) : null;
-        yield return poop;
+        HighscoreResponse response = www.error == null ? JsonUtility.FromJson<HighscoreResponse>(www.text) : null;
+        yield return response;
     }
 
     public static IEnumerator getMonth () {
         WWW www = new WWW("http://server.example/Highscores/Month.php");
         yield return www;
-        HighscoreResponse poop = www.error == null ? JsonUtility.FromJson<HighscoreResponse>(www.text) : null;
-        yield return poop;
+        HighscoreResponse response = www.error == null ? JsonUtility.FromJson<HighscoreResponse>(www.text) : null;
+        yield return response;
     }
 
     public static IEnumerator getDay () {
         WWW www = new WWW("http://server.example/Highscores/Day.php");
         yield return www;
-        HighscoreResponse poop = www.error == null ? JsonUtility.FromJson<HighscoreResponse>(www.text) : null;
-        yield return poop;
+        HighscoreResponse response = www.error == null ? JsonUtility.FromJson<HighscoreResponse>(www.text) : null;
+        yield return response;
     }
 
     public static IEnumerator getWeek () {
         WWW www = new WWW("http://server.example/Highscores/Week.php");
         yield return www;
-        HighscoreResponse poop = www.error == null ? JsonUtility.FromJson<HighscoreResponse>(www.text) : null;
-        yield return poop;
+        HighscoreResponse response = www.error == null ? JsonUtility.FromJson<HighscoreResponse>(www.text) : null;
+        yield return response;
     }
 
 }

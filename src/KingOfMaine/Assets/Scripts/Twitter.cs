@@ -19,12 +19,12 @@ namespace com.minenix.kingofmaine.twitter
 
         public override string ToString()
         {
-            string byah = string.Empty;
+            string text = string.Empty;
             foreach (Tweet tweet in statuses)
             {
-                byah += tweet.user.name + " said: " + tweet.text + "              ";
+                text += tweet.user.name + " said: " + tweet.text + "              ";
             }
-            return byah;
+            return text;
         }
 
         public void randomize()
@@ -81,9 +81,9 @@ namespace com.minenix.kingofmaine.twitter
         {
             WWW www = new WWW("http://server.example/twitter.php");
             yield return www;
-            TwitterFeed poop = JsonUtility.FromJson<TwitterFeed>(www.text);
-            poop.randomize();
-            yield return poop;
+            TwitterFeed feed = JsonUtility.FromJson<TwitterFeed>(www.text);
+            feed.randomize();
+            yield return feed;
         }
     }
 }

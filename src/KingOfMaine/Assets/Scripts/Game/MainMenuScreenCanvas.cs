@@ -126,8 +126,8 @@ public class MainMenuScreenCanvas : MonoBehaviour {
         setJustOpened(false);
     }
 
-    public static void setJustOpened (bool poop) {
-        justOpened = poop;
+    public static void setJustOpened (bool value) {
+        justOpened = value;
     }
 
     public void ResetALLPinecones()
@@ -238,7 +238,7 @@ public class MainMenuScreenCanvas : MonoBehaviour {
 
     public void ShakeScreen()
     {
-        Camera2DFollow.ShakeCamera(0.3f, 0.3f);;
+        Camera2DFollow.ShakeCamera(0.3f, 0.3f);
     }
 
 
@@ -330,7 +330,7 @@ public class MainMenuScreenCanvas : MonoBehaviour {
     IEnumerator LevelSelect()
     {
         yield return new WaitForSeconds(.5f);
-        this.dropSign(0);
+        dropSign(0);
     }
 
 }

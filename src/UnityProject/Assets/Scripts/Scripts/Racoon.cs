@@ -150,6 +150,6 @@ public class Racoon : MonoBehaviour {
 	void MoveToPlayer()
 	{
 		//this is the chasing sequence
-		transform.position += Vector3.left * Time.deltaTime * (float)(speed);
+		transform.position += Vector3.left * Time.deltaTime * speed;
 	}
 }
