@@ -96,7 +96,7 @@ public class BossTests
     }
 
     [Fact]
-    public void J13_BossFight()
+    public void BossFight()
     {
         BossController b = Boss(1, 3);
         Animator anim = b.GetComponent<Animator>();
@@ -130,7 +130,7 @@ public class BossTests
     [InlineData(2, false, true, false)]
     [InlineData(3, false, false, true)]
     [InlineData(4, true, true, true)]
-    public void J13_RageEnrages(int n, bool invincible, bool adds, bool spam)
+    public void RageEnrages(int n, bool invincible, bool adds, bool spam)
     {
         BossController b = Boss(n, 40);
         Runner.Run(3);
@@ -153,7 +153,7 @@ public class BossTests
     [InlineData(3, 20, 5, 3, true)]
     [InlineData(4, 40, 5, 1, true)]
     [InlineData(4, 40, 15, 3, true)]
-    public void J13_HealthStagesPowerUp(int n, int health, int hits, int thrown, bool grow)
+    public void HealthStagesPowerUp(int n, int health, int hits, int thrown, bool grow)
     {
         BossController b = Boss(n, health);
         Hit(b, hits);
@@ -175,7 +175,7 @@ public class BossTests
     [InlineData(2, 2)]
     [InlineData(3, 3)]
     [InlineData(4, 0)]
-    public void J13_BossDies(int n, int unlocked)
+    public void BossDies(int n, int unlocked)
     {
         BossController b = Boss(n, 2);
         Hit(b, 2);
@@ -188,7 +188,7 @@ public class BossTests
     }
 
     [Fact]
-    public void J13_JimmyBossOlder()
+    public void JimmyBossOlder()
     {
         JimmyBoss b = Fight(1, (go, pill) => Add<JimmyBoss>(go, "player", Player, "health", 10f, "pillsPrefab", new[] { pill, pill, pill, pill },
             "healthBar", GameObject.Find("HealthBarBoss").GetComponent<HealthBarController>(), "S_winScreen", Win));
@@ -203,7 +203,7 @@ public class BossTests
     }
 
     [Fact]
-    public void J14_WinScreen()
+    public void WinScreenTotals()
     {
         BossController b = Boss(1, 3);
         GameManager.authenticated = false;
@@ -236,7 +236,7 @@ public class BossTests
     [Theory]
     [InlineData(2, 1, 20, false, "Cumberland County - complete!", "0")]
     [InlineData(4, 2, 2, true, "Kennebec County - complete!", "1000")]
-    public void J14_TotalByAccuracyTenths(int n, int hits, int throws, bool signedIn, string county, string total)
+    public void TotalByAccuracyTenths(int n, int hits, int throws, bool signedIn, string county, string total)
     {
         Boss(n, 3);
         GameManager.authenticated = signedIn;

@@ -38,7 +38,7 @@ public class LevelTests
     static string Scene() { return SceneManager.GetActiveScene().name; }
 
     [Fact]
-    public void J9_HurtDeathAndContinue()
+    public void HurtDeathAndContinue()
     {
         Play.Level1Run();
         Enemy.SetActive(false);
@@ -92,7 +92,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J10_Pickups()
+    public void Pickups()
     {
         Play.Level1Run();
         Enemy.SetActive(false);
@@ -123,7 +123,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J11_MineNixCoins()
+    public void MineNixCoins()
     {
         Play.Level1Run();
         Enemy.SetActive(false);
@@ -156,7 +156,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J12_EndOfLevel()
+    public void EndOfLevel()
     {
         Play.Level1Run();
         Play.Scene("Boss Level 1", Boss);

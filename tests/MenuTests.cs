@@ -15,7 +15,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J1_FirstLaunchAndSaveData()
+    public void FirstLaunchAndSaveData()
     {
         string prefs = System.IO.Path.GetTempFileName();
         System.IO.File.Delete(prefs);
@@ -50,7 +50,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J2_IntroToMainMenu()
+    public void IntroToMainMenu()
     {
         Play.Fresh();
         Level1.Managers();
@@ -98,7 +98,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J3_MainMenu()
+    public void MainMenuButtons()
     {
         MainMenu(0);
         Animator anim = menu.GetComponent<Animator>();
@@ -136,7 +136,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J3_EscapeTwiceWithinASecondQuits_AndBeatenGameShowsCrownOnce()
+    public void EscapeTwiceWithinASecondQuits_AndBeatenGameShowsCrownOnce()
     {
         MainMenu(1);
         Assert.True(crown.activeSelf);
@@ -157,7 +157,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J3_MenuSceneryRuns()
+    public void MenuSceneryRuns()
     {
         MainMenu(0);
         GameObject cam = Camera.main.gameObject;
@@ -213,10 +213,11 @@ public class MenuTests
     }
 
     [Fact]
-    public void J4_LevelSelect()
+    public void LevelSelectOpensUnlockedLevels()
     {
         Play.Fresh();
         DankCoinSaver.firstTimeSetup();
+        DankCoinSaver.refreshSongInfo();
         GameManager.setPlayed();
         PlayerPrefs.SetInt("LEVELS_UNLOCKED", 1);
         DankCoinSaver.unlockSong(0);

@@ -95,7 +95,7 @@ public class MusicTests
     }
 
     [Fact]
-    public void J15_PauseMenu()
+    public void PauseMenuPanels()
     {
         Launch("Level 1", Build, 150, 0);
         PauseMenu pm = Pause.GetComponent<PauseMenu>();
@@ -157,7 +157,7 @@ public class MusicTests
     }
 
     [Fact]
-    public void J16_MusicPlayer()
+    public void MusicPlayerAndList()
     {
         MusicPlayerList list = null;
         Launch("Level 1", () => { Build(); list = List(); }, 150, 0, 2);
@@ -206,7 +206,7 @@ public class MusicTests
     }
 
     [Fact]
-    public void J17_SongUnlockingAndTradingPost()
+    public void SongUnlockingAndTradingPost()
     {
         Launch("MAIN MENU", Bare, 0);
         DankCoinSaver.unlockSong(0);
@@ -246,7 +246,7 @@ public class MusicTests
     }
 
     [Fact]
-    public void J18_SoundEffects()
+    public void SoundEffects()
     {
         Launch("Level 1", Bare, 0);
         int first = AudioRecycler.playSound(3, 0.5f);

@@ -71,7 +71,7 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void J19_OnlineHighscores()
+    public void OnlineHighscores()
     {
         Play.Fresh();
         Text[] texts = new Text[4];
@@ -152,7 +152,7 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void J20_TwitterBanner()
+    public void TwitterBanner()
     {
         Play.Fresh();
         UnityEngine.Random.InitState(3);
@@ -213,7 +213,7 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void J21_Tutorial()
+    public void TutorialStopsAndEnds()
     {
         Play.Fresh();
         Play.Scene("Level 1", Tutorial);
@@ -293,7 +293,7 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void J22_OlderPlayerParts()
+    public void OlderPlayerParts()
     {
         Play.Fresh();
         GameObject runner = null, boss = null, boomerang = null, canvas = null, shadow = null, fx = null;

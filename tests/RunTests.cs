@@ -53,7 +53,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J5_RunAndJump()
+    public void RunAndJump()
     {
         Load();
         PlatformerCharacter2D pc = P.GetComponent<PlatformerCharacter2D>();
@@ -74,7 +74,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J5_CameraAndSceneryMove()
+    public void CameraAndSceneryMove()
     {
         GameObject cm = null, fp = null, fo = null, px = null, rec = null, wheel = null, tiles = null, wave = null;
         Load(() =>
@@ -115,7 +115,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J6_ThrowWeapons()
+    public void ThrowWeapons()
     {
         Load(() => Level1.Enemy.SetActive(false));
         Runner.Run(0.3f);
@@ -138,7 +138,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J7_HitEnemies()
+    public void HitEnemies()
     {
         Load(() =>
         {
@@ -165,7 +165,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J7_CrittersReact()
+    public void CrittersReact()
     {
         GameObject car = null, gull = null, bin = null, can = null, coon = null, bins = null, lid = null, cart = null, lob = null;
         Load(() =>
@@ -227,7 +227,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J7_HazardsAndProps()
+    public void HazardsAndProps()
     {
         GameObject spawner = null, fire = null, boom = null, skillet = null, platform = null;
         Load(() =>
@@ -267,7 +267,7 @@ public class RunTests
     }
 
     [Fact]
-    public void J8_FireMode()
+    public void FireMode()
     {
         Load();
         Animator anim = P.GetComponent<Animator>();
