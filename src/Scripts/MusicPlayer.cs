@@ -326,8 +326,8 @@ public class MusicPlayer : MonoBehaviour
         return int.Parse(Queue[0].name);
     }
 
-    public static void setMusicPlayerList(MusicPlayerList obj)
+    public static void setMusicPlayerList(MusicPlayerList list)
     {
-        mpl = obj;
+        mpl = list;
     }
 }

@@ -86,9 +86,9 @@ public class MusicPlayerButton : MonoBehaviour
         childs[3].gameObject.SetActive(value);
     }
 
-    public void set(int ex, string name, string time)
+    public void set(int songIndex, string name, string time)
     {
-        index = ex;
+        index = songIndex;
         songName = name;
         songTime = time;
         sync();

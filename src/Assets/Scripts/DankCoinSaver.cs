@@ -264,34 +264,34 @@ public class DankCoinSaver : MonoBehaviour
 		}
 	}
 
-	public static bool getUnlocked(Songs i)
+	public static bool getUnlocked(Songs song)
 	{
-		int val = (int)songInfo [i] [4];
+		int val = (int)songInfo [song] [4];
 
 		return (val > LOCKED);
 	}
 
-	public static string getFeaturing(Songs i)
+	public static string getFeaturing(Songs song)
 	{
-		return (string)songInfo [i] [1]; 
+		return (string)songInfo [song] [1]; 
 	}
 
-	public static string getProduced(Songs i)
+	public static string getProduced(Songs song)
 	{
-		return (string)songInfo [i] [2]; 
+		return (string)songInfo [song] [2]; 
 	}
 
-	public static string getTime(Songs i)
+	public static string getTime(Songs song)
 	{
-		return (string)songInfo [i] [3];
+		return (string)songInfo [song] [3];
 	}
 
-	public static string getName(Songs i)
+	public static string getName(Songs song)
 	{
-		if (i == Songs.TRACK_14 && !GameManager.HasBeatenTheGame()) {
+		if (song == Songs.TRACK_14 && !GameManager.HasBeatenTheGame()) {
 			return "??????";
 		} else {
-			return (string)songInfo [i] [0]; 
+			return (string)songInfo [song] [0]; 
 		}
 	}
 

@@ -15,7 +15,7 @@ public class Explode : MonoBehaviour
     {
         if (other.tag == "Player" && destroys)
         {
-            this.gameObject.SetActive(false);
+            gameObject.SetActive(false);
             rb.velocity = Vector3.zero;
             rb.angularVelocity = 0;
         }
@@ -23,7 +23,7 @@ public class Explode : MonoBehaviour
         if (other.tag == "ThrowableItem" && collidesWithThrowable)
         {
             other.gameObject.SetActive(!destroysOther);
-            this.gameObject.SetActive(!destroysSelf);
+            gameObject.SetActive(!destroysSelf);
         }
     }
 

@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 public class FadeController : MonoBehaviour {
 	private static FadeController self = null;
 	private GameObject loadingCanvas;
-	private Image fi;
+	private Image fadeImage;
 	private GameObject loadingImage;
 	private PlatformerCharacter2D player;
 	private AsyncOperation ao;
@@ -22,8 +22,8 @@ public class FadeController : MonoBehaviour {
 		if (loadingCanvas == null) {
 			loadingCanvas = GameObject.FindGameObjectWithTag ("LoadingCanvas");
 		}
-		fi = loadingCanvas.transform.GetChild (0).GetComponent<Image> ();
-		loadingImage = fi.transform.GetChild (0).gameObject;
+		fadeImage = loadingCanvas.transform.GetChild (0).GetComponent<Image> ();
+		loadingImage = fadeImage.transform.GetChild (0).gameObject;
 	}
 
 	void Start(){
@@ -51,16 +51,16 @@ public class FadeController : MonoBehaviour {
 			loadingImage.SetActive (false);
 		}
 
-		fi.enabled = true;
+		fadeImage.enabled = true;
 
 		int i = 0;
 
 		while (i < 75) {
-			Color poop = fi.color;
-			poop = new Color(poop.r, poop.g, poop.b, Mathf.Max(poop.a - 0.05f, 0.0f));
-			fi.color = poop;
+			Color color = fadeImage.color;
+			color = new Color(color.r, color.g, color.b, Mathf.Max(color.a - 0.05f, 0.0f));
+			fadeImage.color = color;
 
-			if (poop.a == 0) {
+			if (color.a == 0) {
 				break;
 			}
 
@@ -109,14 +109,14 @@ public class FadeController : MonoBehaviour {
 	IEnumerator fadeOutEnum(string level)
 	{
 		loadingCanvas.SetActive (true);
-		Color poop = fi.color;
+		Color color = fadeImage.color;
 
-		while(fi.color.a < 1)
+		while(fadeImage.color.a < 1)
 		{
-			poop = new Color(poop.r, poop.g, poop.b, Mathf.Min(poop.a + 0.05f, 1.0f));
-			fi.color = poop;
+			color = new Color(color.r, color.g, color.b, Mathf.Min(color.a + 0.05f, 1.0f));
+			fadeImage.color = color;
 			yield return new WaitForSecondsRealtime(0.015f);
-			poop = fi.color;
+			color = fadeImage.color;
 		}
 		yield return new WaitForSecondsRealtime (0.01f);
 		if (level != null) {
@@ -162,14 +162,14 @@ public class FadeController : MonoBehaviour {
 	IEnumerator fadeToLoad(string level)
 	{
 		loadingCanvas.SetActive (true);
-		Color poop = fi.color;
+		Color color = fadeImage.color;
 
-		while(fi.color.a < 1)
+		while(fadeImage.color.a < 1)
 		{
-			poop = new Color(poop.r, poop.g, poop.b, Mathf.Min(poop.a + 0.05f, 1.0f));
-			fi.color = poop;
+			color = new Color(color.r, color.g, color.b, Mathf.Min(color.a + 0.05f, 1.0f));
+			fadeImage.color = color;
 			yield return new WaitForSecondsRealtime(0.015f);
-			poop = fi.color;
+			color = fadeImage.color;
 		}
 		yield return new WaitForSecondsRealtime (0.01f);
 
@@ -183,14 +183,14 @@ public class FadeController : MonoBehaviour {
 	IEnumerator fadeToLoad(int level)
 	{
 		loadingCanvas.SetActive (true);
-		Color poop = fi.color;
+		Color color = fadeImage.color;
 
-		while(fi.color.a < 1)
+		while(fadeImage.color.a < 1)
 		{
-			poop = new Color(poop.r, poop.g, poop.b, Mathf.Min(poop.a + 0.05f, 1.0f));
-			fi.color = poop;
+			color = new Color(color.r, color.g, color.b, Mathf.Min(color.a + 0.05f, 1.0f));
+			fadeImage.color = color;
 			yield return new WaitForSecondsRealtime(0.015f);
-			poop = fi.color;
+			color = fadeImage.color;
 		}
 		yield return new WaitForSecondsRealtime (0.01f);
 

@@ -100,7 +100,7 @@ public class BasicEnemy : MonoBehaviour
     void OnBecameInvisible()
     {
         visible = false;
-        if (this.gameObject.name != "Can" && this.gameObject.activeSelf && !visible)
+        if (gameObject.name != "Can" && gameObject.activeSelf && !visible)
         {
         }
     }
@@ -120,7 +120,7 @@ public class BasicEnemy : MonoBehaviour
         yield return new WaitForSeconds(1);
         if (!visible)
         {
-            this.gameObject.SetActive(false);
+            gameObject.SetActive(false);
         }
     }
 
@@ -183,15 +183,15 @@ public class BasicEnemy : MonoBehaviour
 
         m_Anim.SetFloat("Speed", animationSpeed * -5);
         sr.color = Color.red;
-        while (this.transform.localScale.x > originalScale.x / 1.5)
+        while (transform.localScale.x > originalScale.x / 1.5)
         {
-            this.transform.localScale -= new Vector3(.2f, .2f);
+            transform.localScale -= new Vector3(.2f, .2f);
             yield return new WaitForEndOfFrame();
         }
 
-        while (this.transform.localScale.x < originalScale.x)
+        while (transform.localScale.x < originalScale.x)
         {
-            this.transform.localScale += new Vector3(.1f, .1f);
+            transform.localScale += new Vector3(.1f, .1f);
             yield return new WaitForEndOfFrame();
         }
 
@@ -201,7 +201,7 @@ public class BasicEnemy : MonoBehaviour
     public void Kill()
     {
         m_Anim.enabled = true;
-        this.transform.localScale = Vector2.one;
+        transform.localScale = Vector2.one;
         if (HealthBarGod.GetIsPlayerOnFire())
             sr.color = Color.black;
         else
@@ -213,12 +213,12 @@ public class BasicEnemy : MonoBehaviour
             c.enabled = false;
         }
 
-        if (this.transform.childCount > 0)
+        if (transform.childCount > 0)
         {
-            this.transform.GetChild(0).gameObject.SetActive(false);
+            transform.GetChild(0).gameObject.SetActive(false);
         }
 
-        ScoreUI.TakePosition(this.gameObject.transform.position, score);
+        ScoreUI.TakePosition(gameObject.transform.position, score);
         Score.IncramentMultiplyer();
         Score.addScore(pointValue);
 
@@ -227,14 +227,14 @@ public class BasicEnemy : MonoBehaviour
 
     IEnumerator ShrinkAway()
     {
-        float shrunk = this.transform.localScale.x / 3;
-        while (this.transform.localScale.x > shrunk)
+        float shrunk = transform.localScale.x / 3;
+        while (transform.localScale.x > shrunk)
         {
-            this.transform.localScale -= new Vector3(.01f, .01f);
+            transform.localScale -= new Vector3(.01f, .01f);
             yield return new WaitForEndOfFrame();
         }
 
-        this.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
     public int getHealth()
@@ -272,7 +272,7 @@ public class BasicEnemy : MonoBehaviour
         m_Anim.SetBool("Dead", false);
         m_Anim.SetTrigger("Reborn");
         m_Anim.SetFloat("Speed", 80);
-        this.transform.localScale = originalScale;
+        transform.localScale = originalScale;
         rb.constraints = RigidbodyConstraints2D.None;
         rb.freezeRotation = true;
 
@@ -281,9 +281,9 @@ public class BasicEnemy : MonoBehaviour
             c.enabled = true;
         }
 
-        if (this.transform.childCount > 0)
+        if (transform.childCount > 0)
         {
-            this.transform.GetChild(0).gameObject.SetActive(true);
+            transform.GetChild(0).gameObject.SetActive(true);
         }
 
         m_Anim.enabled = false;

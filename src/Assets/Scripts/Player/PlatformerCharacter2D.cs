@@ -528,7 +528,7 @@ public class PlatformerCharacter2D : MonoBehaviour
         }
         else
         {
-            PlayerHealth.DeincramentHealth((int)enemy.damage);
+            PlayerHealth.DeincramentHealth(enemy.damage);
         }
 
         if (PlayerHealth.GetHealth() > 0)
@@ -554,7 +554,7 @@ public class PlatformerCharacter2D : MonoBehaviour
 
         throwing = true;
         Score.addThrows();
-        Vector3 mousePos = Camera.main.ScreenToWorldPoint((Vector3)Input.mousePosition + new Vector3(0, 0, 10));
+        Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition + new Vector3(0, 0, 10));
         Vector3 moveTowards = mousePos - transform.position;
 
         tapImage.transform.position = mousePos;
