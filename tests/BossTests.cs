@@ -253,11 +253,7 @@ public class BossTests
         Win.levelWon();
         GameManager.authenticated = false;
         // The post ends here, before another test's server could take it.
-        for (int i = 0; i < 1000 && signedIn && Runner.Errors.Count == 0; i++)
-        {
-            Runner.Step();
-            System.Threading.Thread.Sleep(10);
-        }
+        Play.Until(() => !signedIn || Runner.Errors.Count > 0, 10);
         Assert.Equal(signedIn, Runner.Errors.Any(e => e.StartsWith("Error Posting score")));
         Text[] texts = Play.Get<Text[]>(Win, "texts");
         Assert.Equal(new[] { county, total }, new[] { texts[0].text, texts[3].text });

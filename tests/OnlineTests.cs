@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Reflection;
-using System.Threading;
 using com.minenix.kingofmaine;
 using com.minenix.kingofmaine.twitter;
 using KingOfMaine.Server;
@@ -24,15 +23,6 @@ public class OnlineTests : IDisposable
     static HighscorePopulate sign;
     static TutorialSequincer seq;
     static GameObject[] ui;
-
-    static void Until(Func<bool> done, int sleep = 0)
-    {
-        for (int i = 0; i < 1000 && !done(); i++)
-        {
-            Runner.Step();
-            Thread.Sleep(sleep);
-        }
-    }
 
     // The server stand-in behind http://server.example/ for each test.
     public OnlineTests()
@@ -67,7 +57,7 @@ public class OnlineTests : IDisposable
 
     static void Loaded()
     {
-        Until(() => !Play.Get<bool>(sign, "_loading"), 5);
+        Play.Until(() => !Play.Get<bool>(sign, "_loading"), 5);
     }
 
     [Fact]
@@ -95,7 +85,7 @@ public class OnlineTests : IDisposable
         Score.SetLocalPinecones(5);
         int total = (5 + Score.getScore()) * 10;
         win.levelWon();
-        Until(() => entries.Count > 0, 5);
+        Play.Until(() => entries.Count > 0, 5);
         Assert.Equal(new object[] { total, "moose", SystemInfo.deviceName },
             new[] { "Score", "Email", "Name" }.Select(f => Play.Get<object>(entries[0], f)));
         Assert.InRange(int.Parse(Play.Get<string>(entries[0], "Level")), 0, 2);
@@ -166,7 +156,7 @@ public class OnlineTests : IDisposable
                 "firstText", t[0], "secondText", t[1], "speed", 400f);
         });
         Runner.Load("MAIN MENU");
-        Until(() => t[1].text != "", 5);
+        Play.Until(() => t[1].text != "", 5);
         TwitterFeed feed = JsonUtility.FromJson<TwitterFeed>(File.ReadAllText(AppContext.BaseDirectory + "tweets.json"));
         Assert.All(feed.statuses, s => Assert.Contains(s.user.name + " said: " + s.text + "    ", t[1].text));
         Assert.NotEqual(feed.ToString(), t[1].text);
@@ -174,7 +164,7 @@ public class OnlineTests : IDisposable
         Assert.All(t, x => Assert.Equal(-8f * Time.frameCount, x.transform.position.x, 3));
         float w = Play.Get<float>(banner, "width");
         Runner.Run(w / 400);
-        Until(() => t[0].text != "", 5);
+        Play.Until(() => t[0].text != "", 5);
         Assert.Contains(" said: ", t[0].text);
         Assert.Equal(t[1].transform.position.x + w, t[0].transform.position.x, 0);
         Play.NoErrors();
@@ -224,7 +214,7 @@ public class OnlineTests : IDisposable
         int[] panel = { 2, 2, 3, 0, 2, 1, 4 };
         for (int stop = 0; stop < 7; stop++)
         {
-            Until(() => seq.stepDesignated && Play.Get<int>(tpc, "currentStopPoint") == stop);
+            Play.Until(() => seq.stepDesignated && Play.Get<int>(tpc, "currentStopPoint") == stop);
             Runner.Step();
             Assert.StartsWith(says[stop], Play.Get<string>(seq, "Instructions"));
             Assert.True(ui[panel[stop]].activeSelf && Voice(46 + stop) && tpc.speed == 0);
@@ -235,7 +225,7 @@ public class OnlineTests : IDisposable
             }
             else if (stop == 3)
             {
-                Until(() =>
+                Play.Until(() =>
                 {
                     Runner.Click(UnityEngine.Camera.main.WorldToScreenPoint(enemy.transform.position));
                     return !enemy.GetComponent<BoxCollider2D>().enabled;

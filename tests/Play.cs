@@ -46,6 +46,16 @@ public static class Play
         Runner.Step();
     }
 
+    // Steps the game, sleeping between frames for replies from other threads, until done or 1000 frames.
+    public static void Until(Func<bool> done, int sleep = 0)
+    {
+        for (int i = 0; i < 1000 && !done(); i++)
+        {
+            Runner.Step();
+            System.Threading.Thread.Sleep(sleep);
+        }
+    }
+
     // No script threw or logged an error.
     public static void NoErrors()
     {
