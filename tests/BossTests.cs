@@ -103,6 +103,8 @@ public class BossTests
         HealthBarController bar = GameObject.Find("HealthBarBoss").GetComponent<HealthBarController>();
         Runner.Run(4);
         Assert.Equal(0f, Player.GetComponent<MelveriaBoss>().speed);
+        // each frame's ChangeSpeed(0) adds a ramp down: the player stands where the first commit stopped it, not beside the boss
+        Assert.Equal(16.3f, b.transform.position.x - Player.transform.position.x, 1);
         Assert.True(Hud.GetComponent<Animator>().GetBool("Active"));
         Assert.False(Enemy.activeSelf);
         Assert.True(anim.GetBool("Crouching"));

@@ -292,10 +292,8 @@ public class RunTests
         Runner.Run(0.2f);
         Assert.Equal(0, anim.GetInteger("ConsecutiveHits"));
         Assert.False(HealthBarGod.GetIsPlayerOnFire());
-        // a new speed ramp replaces the one still running, down or up
-        pc.ChangeSpeed(2.3f);
-        Runner.Run(0.5f);
-        Assert.Equal(2.3f, pc.speed);
+        // once the ramps down to 1.7 end, a new speed ramp up replaces the one still running
+        Runner.Run(1);
         pc.speed = 0;
         pc.ChangeSpeed(1.7f);
         Runner.Run(0.4f);

@@ -259,13 +259,12 @@ public class PlatformerCharacter2D : MonoBehaviour
         }
         else if (isSlowingDown)
         {
-            StopCoroutine(callRampDownSpeed);
-            isSlowingDown = false;
+            StopCoroutine(RampDownSpeed(newSpeed));
         }
 
         if (speed > newSpeed)
         {
-            StartCoroutine(callRampDownSpeed = RampDownSpeed(newSpeed));
+            StartCoroutine(RampDownSpeed(newSpeed));
         }
         else
         {
