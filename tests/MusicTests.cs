@@ -176,6 +176,8 @@ public class MusicTests
         pm.ConfirmButton();
         Assert.Equal("3", Music.clip.name);
         Assert.Equal(50, Score.getPinecones());
+        Time.timeScale = 1;
+        Runner.Run(5);
         list.PlayButton();
         Assert.True(MusicPlayer.getIsPaused() && Music.clip.name == "Level 1");
         list.PlayButton();
@@ -184,9 +186,11 @@ public class MusicTests
         Assert.False(Music.isPlaying);
         MusicPlayer.QuietUp();
         Assert.True(Music.isPlaying);
+        // played on from 5 s, the 120 s song gives way to the level's music soon after its end
+        Runner.Run(117);
+        Assert.True(Music.clip.name == "Level 1" && Music.isPlaying);
         MusicPlayer.playWinSong();
         Assert.Equal("Win", Music.clip.name);
-        Time.timeScale = 1;
         Runner.Run(125);
         Assert.Equal("Win", Music.clip.name);
         Assert.Empty(Runner.Errors);

@@ -243,7 +243,7 @@ public class MusicPlayer : MonoBehaviour
     public IEnumerator waitForEnd()
     {
         isPlaying = true;
-        yield return new WaitForSecondsRealtime(getPlaying().length);
+        yield return new WaitForSecondsRealtime(getPlaying().length - aud.time);
         while (aud.isPlaying || isPaused || isMuted)
         {
             yield return new WaitForSecondsRealtime(1);
